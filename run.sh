@@ -1,0 +1,50 @@
+#!/usr/bin/env bash
+# Builds AKT3 and starts what it needs on this machine (MariaDB on 127.0.0.1:3307), then:
+#   ./run.sh test     builds everything and runs all tests (under Xvfb when no display is set)
+#   ./run.sh tool     starts the database maintenance tool
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+DATA=${AKT3_DATA:-/var/tmp/akt3}
+NUGET=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+
+start_mariadb() {
+  mariadb-admin -h127.0.0.1 -P3307 -uroot ping >/dev/null 2>&1 && return 0
+  mkdir -p "$DATA"
+  if [ ! -d "$DATA/mariadb/mysql" ]; then
+    mariadb-install-db --no-defaults --user=root --datadir="$DATA/mariadb" \
+      --auth-root-authentication-method=normal --skip-test-db >"$DATA/mariadb-install.log"
+  fi
+  mariadbd --no-defaults --user=root --datadir="$DATA/mariadb" --port=3307 --bind-address=127.0.0.1 \
+    --socket="$DATA/mariadb.sock" --pid-file="$DATA/mariadb.pid" >"$DATA/mariadb.log" 2>&1 &
+  for _ in $(seq 60); do
+    mariadb -uroot -S "$DATA/mariadb.sock" -e "SELECT 1" >/dev/null 2>&1 && break
+    sleep 1
+  done
+  mariadb -uroot -S "$DATA/mariadb.sock" -e "DELETE FROM mysql.global_priv WHERE User=''; FLUSH PRIVILEGES;
+    CREATE USER IF NOT EXISTS 'root'@'127.0.0.1' IDENTIFIED BY '';
+    GRANT ALL PRIVILEGES ON *.* TO 'root'@'127.0.0.1' WITH GRANT OPTION;"
+}
+
+build() {
+  dotnet build AKT3.slnx -nologo -v q
+}
+
+gui() { if [ -n "${DISPLAY:-}" ]; then "$@"; else xvfb-run -a "$@"; fi; }
+
+case "${1:-}" in
+  test)
+    start_mariadb
+    build
+    gui mono "$NUGET/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/AKT3.Tests.dll -parallel none
+    ;;
+  tool)
+    start_mariadb
+    build
+    gui mono 003_AKT3ToolViews/bin/Debug/net48/AKT3.Tool.exe
+    ;;
+  *)
+    echo "usage: ./run.sh test|tool" >&2
+    exit 2
+    ;;
+esac
