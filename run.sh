@@ -13,7 +13,7 @@ start_mariadb() {
   mkdir -p "$DATA"
   if [ ! -d "$DATA/mariadb/mysql" ]; then
     mariadb-install-db --no-defaults --user=root --datadir="$DATA/mariadb" \
-      --auth-root-authentication-method=normal --skip-test-db >"$DATA/mariadb-install.log"
+      --auth-root-authentication-method=normal >"$DATA/mariadb-install.log"
   fi
   mariadbd --no-defaults --user=root --datadir="$DATA/mariadb" --port=3307 --bind-address=127.0.0.1 \
     --socket="$DATA/mariadb.sock" --pid-file="$DATA/mariadb.pid" >"$DATA/mariadb.log" 2>&1 &
@@ -21,7 +21,7 @@ start_mariadb() {
     mariadb -uroot -S "$DATA/mariadb.sock" -e "SELECT 1" >/dev/null 2>&1 && break
     sleep 1
   done
-  mariadb -uroot -S "$DATA/mariadb.sock" -e "DELETE FROM mysql.global_priv WHERE User=''; FLUSH PRIVILEGES;
+  mariadb -uroot -S "$DATA/mariadb.sock" -e "DELETE FROM mysql.global_priv WHERE User=''; FLUSH PRIVILEGES; CREATE DATABASE IF NOT EXISTS test;
     CREATE USER IF NOT EXISTS 'root'@'127.0.0.1' IDENTIFIED BY '';
     GRANT ALL PRIVILEGES ON *.* TO 'root'@'127.0.0.1' WITH GRANT OPTION;"
 }

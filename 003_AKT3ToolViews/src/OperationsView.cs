@@ -1120,7 +1120,6 @@ namespace AKT3.Tool.Views
             this.wstawFVATPomiedzyTSB.Name = "wstawFVATPomiedzyTSB";
             this.wstawFVATPomiedzyTSB.Size = new System.Drawing.Size(129, 19);
             this.wstawFVATPomiedzyTSB.Text = "Wstaw FVAT pomiędzy";
-            this.wstawFVATPomiedzyTSB.Click += new System.EventHandler(this.wstawFVATPomiedzyTSB_Click);
             // 
             // rozwiazWypisyCzynnosciTSB
             // 
@@ -1366,12 +1365,6 @@ namespace AKT3.Tool.Views
             }
         }
 
-        private void wstawFVATPomiedzyTSB_Click(object sender, EventArgs e)
-        {
-            WstawFVATPomiedzyForm f = new WstawFVATPomiedzyForm(DBParameter());
-
-            f.ShowDialog();
-        }
         private void rozwiazWypisyCzynnosciTSB_Click(object sender, EventArgs e)
         {
             RozwiazWypisyForm f = new RozwiazWypisyForm(DBParameter());
@@ -1383,7 +1376,7 @@ namespace AKT3.Tool.Views
             // The connection check goes to the "test" schema, so it can succeed even when the
             // target database does not yet exist. The error text is captured from the first
             // attempt.
-            DB.BD baza = new DB.BD("test", this.ipTextBox.Text, this.rootTextBox.Text, this.hasloTextBox.Text, this.portTB.Value);
+            DB.BD baza = new DB.BD(this.ipTextBox.Text, "test", this.rootTextBox.Text, this.hasloTextBox.Text, this.portTB.Value);
             string blad = baza.LastError;
 
             if(baza == null || !baza.Connected)
@@ -1405,7 +1398,7 @@ namespace AKT3.Tool.Views
 
         private void exportDB_TSB_Click(object sender, EventArgs e)
         {
-            DB.BD baza = new DB.BD(this.bazaDanychTextBox.Text, this.ipTextBox.Text, this.rootTextBox.Text, this.hasloTextBox.Text, this.portTB.Value);
+            DB.BD baza = new DB.BD(this.ipTextBox.Text, this.bazaDanychTextBox.Text, this.rootTextBox.Text, this.hasloTextBox.Text, this.portTB.Value);
             string blad = baza.LastError;
 
             if(baza == null || !baza.Connected)
