@@ -13,9 +13,9 @@ start_mariadb() {
   mkdir -p "$DATA"
   if [ ! -d "$DATA/mariadb/mysql" ]; then
     mariadb-install-db --no-defaults --user=root --datadir="$DATA/mariadb" \
-      --auth-root-authentication-method=normal >"$DATA/mariadb-install.log"
+      --auth-root-authentication-method=normal --lower-case-table-names=1 >"$DATA/mariadb-install.log"
   fi
-  mariadbd --no-defaults --user=root --datadir="$DATA/mariadb" --port=3307 --bind-address=127.0.0.1 \
+  mariadbd --no-defaults --user=root --datadir="$DATA/mariadb" --port=3307 --bind-address=127.0.0.1 --lower-case-table-names=1 \
     --socket="$DATA/mariadb.sock" --pid-file="$DATA/mariadb.pid" >"$DATA/mariadb.log" 2>&1 &
   for _ in $(seq 60); do
     mariadb -uroot -S "$DATA/mariadb.sock" -e "SELECT 1" >/dev/null 2>&1 && break
