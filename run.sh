@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds AKT3 and starts what it needs on this machine (MariaDB on 127.0.0.1:3307), then:
+# Builds AKT3 and starts what it needs on this machine (MariaDB on 127.0.0.1:3307, the dictionary
+# server's stand-in on 127.0.0.1:80 as portal.example), then:
 #   ./run.sh test     builds everything and runs all tests (under Xvfb when no display is set)
 #   ./run.sh tool     starts the database maintenance tool
 set -euo pipefail
@@ -26,6 +27,14 @@ start_mariadb() {
     GRANT ALL PRIVILEGES ON *.* TO 'root'@'127.0.0.1' WITH GRANT OPTION;"
 }
 
+start_portal() {
+  grep -q "portal.example" /etc/hosts || echo "127.0.0.1 portal.example" >>/etc/hosts
+  (exec 3<>/dev/tcp/127.0.0.1/80) 2>/dev/null && return 0
+  mkdir -p "$DATA"
+  python3 -m http.server 80 --bind 127.0.0.1 --directory stubs/portal >"$DATA/portal.log" 2>&1 &
+  for _ in $(seq 20); do (exec 3<>/dev/tcp/127.0.0.1/80) 2>/dev/null && return 0; sleep 0.5; done
+}
+
 build() {
   dotnet build AKT3.slnx -nologo -v q
 }
@@ -35,11 +44,13 @@ gui() { if [ -n "${DISPLAY:-}" ]; then "$@"; else xvfb-run -a "$@"; fi; }
 case "${1:-}" in
   test)
     start_mariadb
+    start_portal
     build
     gui mono "$NUGET/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/AKT3.Tests.dll -parallel none
     ;;
   tool)
     start_mariadb
+    start_portal
     build
     gui mono 003_AKT3ToolViews/bin/Debug/net48/AKT3.Tool.exe
     ;;
