@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds AKT3 and starts what it needs on this machine (MariaDB on 127.0.0.1:3307, the dictionary
-# server's stand-in on 127.0.0.1:80 as portal.example), then:
+# server's stand-in on 127.0.0.1:80 as portal.example, PostgreSQL on 127.0.0.1:5432 with the
+# RejNetOffice stand-in database), then:
 #   ./run.sh test     builds everything and runs all tests (under Xvfb when no display is set)
 #   ./run.sh tool     starts the database maintenance tool
 set -euo pipefail
@@ -35,6 +36,18 @@ start_portal() {
   for _ in $(seq 20); do (exec 3<>/dev/tcp/127.0.0.1/80) 2>/dev/null && return 0; sleep 0.5; done
 }
 
+start_postgres() {
+  if ! pg_isready -q -h 127.0.0.1 -p 5432; then
+    pg_ctlcluster 15 main start
+    for _ in $(seq 30); do pg_isready -q -h 127.0.0.1 -p 5432 && break; sleep 1; done
+  fi
+  su postgres -c "psql -q -c \"ALTER USER postgres PASSWORD 'postgres'\""
+  if ! su postgres -c "psql -lqt" | cut -d'|' -f1 | grep -qw RejNetOffice; then
+    su postgres -c "createdb RejNetOffice"
+    su postgres -c "psql -q -d RejNetOffice" <stubs/RejNetOffice/rejnetoffice.sql
+  fi
+}
+
 build() {
   dotnet build AKT3.slnx -nologo -v q
 }
@@ -45,12 +58,14 @@ case "${1:-}" in
   test)
     start_mariadb
     start_portal
+    start_postgres
     build
     gui mono "$NUGET/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/AKT3.Tests.dll -parallel none
     ;;
   tool)
     start_mariadb
     start_portal
+    start_postgres
     build
     gui mono 003_AKT3ToolViews/bin/Debug/net48/AKT3.Tool.exe
     ;;
