@@ -1,3 +1,7 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Dapper;
 using DevExpress.Xpo;
 using MySql.Data.MySqlClient;
 
@@ -45,6 +49,25 @@ namespace AKT3.Classes.XPO
             if (polacz)
                 c.Open();
             return new Session(c);
+        }
+
+        /// <summary>Zakłada tabelę klasy obiektu trwałego, gdy jej nie ma, na sesji tego obiektu.</summary>
+        public void CreateTable(XPBaseObject obiekt)
+        {
+            Type t = obiekt.GetType();
+            obiekt.Session.Connection.Execute("CREATE TABLE IF NOT EXISTS " + XPBaseObject.Table(t) + " (" +
+                string.Join(", ", XPBaseObject.Columns(t).Select(p => XPBaseObject.Column(p) + " " + TypKolumny(p))) + ") DEFAULT CHARSET=utf8mb4");
+        }
+
+        static string TypKolumny(PropertyInfo p)
+        {
+            var klucz = p.GetCustomAttribute<KeyAttribute>();
+            if (klucz != null)
+                return "BIGINT NOT NULL" + (klucz.AutoGenerate ? " AUTO_INCREMENT" : "") + " PRIMARY KEY";
+            Type t = p.PropertyType;
+            return t == typeof(long) ? "BIGINT NOT NULL DEFAULT 0" : t == typeof(int) ? "INT NOT NULL DEFAULT 0"
+                 : t == typeof(double) ? "DOUBLE NOT NULL DEFAULT 0" : t == typeof(bool) ? "TINYINT NOT NULL DEFAULT 0"
+                 : t == typeof(DateTime) ? "DATETIME" : t == typeof(byte[]) ? "LONGBLOB" : t.IsEnum ? "VARCHAR(30)" : "VARCHAR(255)";
         }
     }
 }

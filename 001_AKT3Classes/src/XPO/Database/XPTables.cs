@@ -70,7 +70,7 @@ namespace AKT3.Classes.XPO.Database
 
     public partial class XPTerc
     {
-        public static string[] SQL_Create() { return Tabela.Create("terc", "id_terc", "woj CHAR(2), pow CHAR(2), gmi CHAR(2), rodz CHAR(1), nazwa VARCHAR(100), nazwa_dod VARCHAR(100), stan_na DATE"); }
+        public static string[] SQL_Create() { return Tabela.Create("terc", "id_terc", "woj CHAR(2), pow CHAR(2), gmi CHAR(2), rodz CHAR(1), nazwa VARCHAR(100), nazdod VARCHAR(100), stan_na DATE"); }
     }
 
     public partial class XPSimcRodz
@@ -90,7 +90,7 @@ namespace AKT3.Classes.XPO.Database
 
     public partial class XPKodus
     {
-        public static string[] SQL_Create() { return Tabela.Create("kodus", "id_kodus", "kod CHAR(4) NOT NULL UNIQUE, nazwa VARCHAR(255), giif TINYINT NOT NULL DEFAULT 0"); }
+        public static string[] SQL_Create() { return Tabela.Create("kodus", "id_kodus", "kod CHAR(4) NOT NULL UNIQUE, nazwa VARCHAR(255)"); }
     }
 
     public partial class XPEdkodygmin
