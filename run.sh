@@ -17,7 +17,7 @@ start_mariadb() {
     mariadb-install-db --no-defaults --user=root --datadir="$DATA/mariadb" \
       --auth-root-authentication-method=normal --lower-case-table-names=1 >"$DATA/mariadb-install.log"
   fi
-  mariadbd --no-defaults --user=root --datadir="$DATA/mariadb" --port=3307 --bind-address=127.0.0.1 --lower-case-table-names=1 \
+  mariadbd --no-defaults --user=root --datadir="$DATA/mariadb" --port=3307 --bind-address=127.0.0.1 --lower-case-table-names=1 --character-set-server=utf8mb4 \
     --socket="$DATA/mariadb.sock" --pid-file="$DATA/mariadb.pid" >"$DATA/mariadb.log" 2>&1 &
   for _ in $(seq 60); do
     mariadb -uroot -S "$DATA/mariadb.sock" -e "SELECT 1" >/dev/null 2>&1 && break

@@ -12,6 +12,7 @@ namespace AKT3.Tool.Views
         readonly TabControl zakladki = new TabControl { Dock = DockStyle.Fill };
         readonly TabPage historiaTab = new TabPage("Historia");
         readonly HistoryView historia;
+        readonly TabPage operacjeTab = new TabPage("Operacje");
 
         public MainForm()
         {
@@ -28,6 +29,8 @@ namespace AKT3.Tool.Views
 
             historia = new HistoryView { Dock = DockStyle.Fill };
             historiaTab.Controls.Add(historia);
+            operacjeTab.Controls.Add(new OperationsView { Dock = DockStyle.Fill });
+            zakladki.TabPages.Add(operacjeTab);
             zakladki.TabPages.Add(historiaTab);
             zakladki.SelectedIndexChanged += (s, e) =>
             {

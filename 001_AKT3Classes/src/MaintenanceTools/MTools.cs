@@ -16,7 +16,7 @@ namespace AKT3.Classes.MaintenanceTools
                 if (klucz == null)
                     return 0;
                 foreach (string nazwa in klucz.GetSubKeyNames())
-                    if (nazwa.StartsWith("EdytorWord"))
+                    if (nazwa.StartsWith("EdytorWord", System.StringComparison.OrdinalIgnoreCase))
                     {
                         klucz.DeleteSubKeyTree(nazwa);
                         ++ile;
