@@ -1,7 +1,9 @@
 #!/usr/bin/env bash
-# Builds AKT3 and starts what it needs on this machine (MariaDB on 127.0.0.1:3307), then:
+# Builds AKT3 and starts what it needs on this machine (MariaDB on 127.0.0.1:3307, the cloud service's
+# stand-in on port 7020), then:
 #   ./run.sh test     builds everything and runs all tests (under Xvfb when no display is set)
 #   ./run.sh tool     starts the database maintenance tool
+#   ./run.sh example [--license]   starts the example program (--license prints the licence and exits)
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -26,6 +28,20 @@ start_mariadb() {
     GRANT ALL PRIVILEGES ON *.* TO 'root'@'127.0.0.1' WITH GRANT OPTION;"
 }
 
+# The cloud service's host names point at this machine; its stand-in (stubs/CloudService) runs on port 7020.
+start_cloud() {
+  local hosts="127.0.0.1 api.notarycloud.example test-api.notarycloud.example notarycloud.example test.notarycloud.example portal.example"
+  grep -qxF "$hosts" /etc/hosts || echo "$hosts" >>/etc/hosts
+  (exec 3<>/dev/tcp/127.0.0.1/7020) 2>/dev/null && return 0
+  mkdir -p "$DATA"
+  mono stubs/CloudService/bin/Debug/net48/CloudService.exe --user demo@kancelaria.example --password demo \
+    >"$DATA/cloud.log" 2>&1 &
+  for _ in $(seq 30); do
+    (exec 3<>/dev/tcp/127.0.0.1/7020) 2>/dev/null && return 0
+    sleep 1
+  done
+}
+
 build() {
   dotnet build AKT3.slnx -nologo -v q
 }
@@ -36,15 +52,22 @@ case "${1:-}" in
   test)
     start_mariadb
     build
+    start_cloud
     gui mono "$NUGET/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/AKT3.Tests.dll -parallel none
     ;;
   tool)
     start_mariadb
     build
+    start_cloud
     gui mono 003_AKT3ToolViews/bin/Debug/net48/AKT3.Tool.exe
     ;;
+  example)
+    build
+    start_cloud
+    gui mono examples/AKT3.Example/bin/Debug/net48/AKT3.Example.exe "${@:2}"
+    ;;
   *)
-    echo "usage: ./run.sh test|tool" >&2
+    echo "usage: ./run.sh test|tool|example [--license]" >&2
     exit 2
     ;;
 esac

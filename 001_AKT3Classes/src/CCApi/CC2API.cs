@@ -40,7 +40,7 @@ namespace AKT3.Classes.CCApi
 
                 if (site == "TEST")
                     serviceUrl=ServiceUrl.Test;
-                else serviceUrl = ServiceUrl.Prod;
+                else serviceUrl = ServiceUrl.Production;
             }
 
             if (serviceUrl == ServiceUrl.Test)
@@ -316,6 +316,61 @@ namespace AKT3.Classes.CCApi
                 return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/helpdesk/support-requests";
 
             return $"{baseUrlE}helpdesk/support-requests";
+        }
+        public string WebLinkUserDetail()
+        {
+            string baseUrlE = baseUrlEdit;
+            if (serviceUrl == ServiceUrl.Test)
+                baseUrlE = baseUrlTestEdit;
+
+            if (Token?.Length > 0)
+                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/user";
+
+            return $"{baseUrlE}account/user";
+        }
+        public string WebLinkNotariuszDetail()
+        {
+            string baseUrlE = baseUrlEdit;
+            if (serviceUrl == ServiceUrl.Test)
+                baseUrlE = baseUrlTestEdit;
+
+            if (Token?.Length > 0)
+                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/notary";
+
+            return $"{baseUrlE}account/notary";
+        }
+        public string WebLinkLicenses()
+        {
+            string baseUrlE = baseUrlEdit;
+            if (serviceUrl == ServiceUrl.Test)
+                baseUrlE = baseUrlTestEdit;
+
+            if (Token?.Length > 0)
+                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/licenses";
+
+            return $"{baseUrlE}account/licenses";
+        }
+        public string WebLinkOrders()
+        {
+            string baseUrlE = baseUrlEdit;
+            if (serviceUrl == ServiceUrl.Test)
+                baseUrlE = baseUrlTestEdit;
+
+            if (Token?.Length > 0)
+                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/orders";
+
+            return $"{baseUrlE}account/orders";
+        }
+        public string WebLinkProducts()
+        {
+            string baseUrlE = baseUrlEdit;
+            if (serviceUrl == ServiceUrl.Test)
+                baseUrlE = baseUrlTestEdit;
+
+            if (Token?.Length > 0)
+                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/shop/products";
+
+            return $"{baseUrlE}shop/products";
         }
     }
 }
