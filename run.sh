@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
 # Builds AKT3 and starts what it needs on this machine (MariaDB on 127.0.0.1:3307, the dictionary
 # server's stand-in on 127.0.0.1:80 as portal.example, PostgreSQL on 127.0.0.1:5432 with the
-# RejNetOffice stand-in database), then:
+# RejNetOffice stand-in database, the cloud service's stand-in on port 7020), then:
 #   ./run.sh test     builds everything and runs all tests (under Xvfb when no display is set)
 #   ./run.sh tool     starts the database maintenance tool
+#   ./run.sh example [--license]   starts the example program (--license prints the licence and exits)
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -29,7 +30,6 @@ start_mariadb() {
 }
 
 start_portal() {
-  grep -q "portal.example" /etc/hosts || echo "127.0.0.1 portal.example" >>/etc/hosts
   (exec 3<>/dev/tcp/127.0.0.1/80) 2>/dev/null && return 0
   mkdir -p "$DATA"
   python3 -m http.server 80 --bind 127.0.0.1 --directory stubs/portal >"$DATA/portal.log" 2>&1 &
@@ -48,6 +48,20 @@ start_postgres() {
   fi
 }
 
+# The cloud service's host names point at this machine; its stand-in (stubs/CloudService) runs on port 7020.
+start_cloud() {
+  local hosts="127.0.0.1 api.notarycloud.example test-api.notarycloud.example notarycloud.example test.notarycloud.example portal.example"
+  grep -qxF "$hosts" /etc/hosts || echo "$hosts" >>/etc/hosts
+  (exec 3<>/dev/tcp/127.0.0.1/7020) 2>/dev/null && return 0
+  mkdir -p "$DATA"
+  mono stubs/CloudService/bin/Debug/net48/CloudService.exe --user demo@kancelaria.example --password demo \
+    >"$DATA/cloud.log" 2>&1 &
+  for _ in $(seq 30); do
+    (exec 3<>/dev/tcp/127.0.0.1/7020) 2>/dev/null && return 0
+    sleep 1
+  done
+}
+
 build() {
   dotnet build AKT3.slnx -nologo -v q
 }
@@ -60,6 +74,7 @@ case "${1:-}" in
     start_portal
     start_postgres
     build
+    start_cloud
     gui mono "$NUGET/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" tests/bin/Debug/net48/AKT3.Tests.dll -parallel none
     ;;
   tool)
@@ -67,10 +82,16 @@ case "${1:-}" in
     start_portal
     start_postgres
     build
+    start_cloud
     gui mono 003_AKT3ToolViews/bin/Debug/net48/AKT3.Tool.exe
     ;;
+  example)
+    build
+    start_cloud
+    gui mono examples/AKT3.Example/bin/Debug/net48/AKT3.Example.exe "${@:2}"
+    ;;
   *)
-    echo "usage: ./run.sh test|tool" >&2
+    echo "usage: ./run.sh test|tool|example [--license]" >&2
     exit 2
     ;;
 esac
