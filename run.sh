@@ -86,6 +86,7 @@ case "${1:-}" in
     gui mono 003_AKT3ToolViews/bin/Debug/net48/AKT3.Tool.exe
     ;;
   example)
+    start_mariadb
     build
     start_cloud
     gui mono examples/AKT3.Example/bin/Debug/net48/AKT3.Example.exe "${@:2}"

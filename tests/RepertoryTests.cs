@@ -19,7 +19,7 @@ namespace AKT3.Tests
     public class RepertoryTests
     {
         /// <summary>A database with the repertory tables, the deed types and one ostatnie_id row.</summary>
-        static TestDb Baza(string nazwa)
+        internal static TestDb Baza(string nazwa)
         {
             var db = new TestDb("4_" + nazwa);
             var q = new Queries();

@@ -1,7 +1,12 @@
 using System;
 using System.Collections;
 using System.Globalization;
+using System.Data;
 using System.IO;
+using AKT3.Classes.BasicData;
+using AKT3.Classes.Configuration;
+using AKT3.Classes.DataBase;
+using AKT3.DB;
 
 namespace AKT3.Classes
 {
@@ -45,6 +50,54 @@ namespace AKT3.Classes
     /// </summary>
     public static class OldRepParser
     {
+        /// <summary>
+        /// Dokumenty starszego edytora z danego dnia (pliki .not w OldEdytorPath zmienione tego dnia)
+        /// stają się czynnościami czekającymi na import z tytułem, treścią, klientami, rodzajami i
+        /// jedną pustą opłatą; wcześniejszy import tego samego pliku jest zastępowany.
+        /// </summary>
+        public static void GetDocuments(DateTime dzien)
+        {
+            foreach (string plik in Directory.GetFiles(RepertoriumConfiguration.OldEdytorPath, "*.not"))
+            {
+                if (File.GetLastWriteTime(plik).Date != dzien.Date)
+                    continue;
+                OldRepData d = ParseOld(plik);
+                var c = new CzynnoscRepertorium();
+                c.Dane.Status = StatusCzynnosci.Typ.WAITINGFORIMPORT;
+                c.Dane.ZnacznikCzasu = DateTime.Now;
+                c.Dane.Data = dzien.Date;
+                c.Dane.Tytul = d.Tytul?.Trim() ?? "";
+                long id;
+                if (long.TryParse(d.IdUslugodawcy, out id))
+                    c.Dane.IdUslugodawcy = id;
+                foreach (Osoba o in d.Osoby)
+                    c.Klienci.Add(new KlientArchiwum { Typ = "01", Imie = o.Imie.Trim(), Nazwisko = o.Nazwisko.Trim(), DodatkoweInformacje = o.Info.Trim(), Walidacja = "?" });
+                foreach (object p in d.Paragrafy)
+                    c.Dane.Tresc += p + "\r\n";
+                ListaDostepnychRodzajow ldr = ListaDostepnychRodzajow.Create();
+                for (int i = 0; i < d.Statystyka.Count; ++i)
+                    c.Rodzaje.Add(new Rodzaj(ldr.Get(Convert.ToInt64(d.Statystyka[i]))) { CzyNadrzedny = i == 0 });
+                c.Oplaty.Add(new DataBase.Oplata());
+
+                var nr = new OstatnieId();
+                try
+                {
+                    nr.Load();
+                    var q = new AKT3.DataBase.Queries();
+                    foreach (DataRow r in BD.SBD.ExQueryDT("SELECT id_czynnosci FROM czynnosc WHERE numer_repertorium LIKE @p0", plik.Replace("\\", "\\\\") + "\\_%").Rows)
+                        q.AddRange(new RepertoriumOperationData { IdCzynnosci = (long)r[0] }.Delete());
+                    q.AddRange(c.Save(nr, plik + "_" + nr.IdCzynnosci));
+                    if (BD.SExNonQuery(q, 15) < 0)
+                        throw new Exception(BD.SBD.LastError);
+                    nr.Save();
+                }
+                finally
+                {
+                    nr.Abort();
+                }
+            }
+        }
+
         public static OldRepData ParseOld(string fileName)
         {
             var d = new OldRepData();

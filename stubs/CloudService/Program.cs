@@ -117,8 +117,7 @@ namespace CloudService
                         ? activities.OrderByDescending(key) : activities.OrderBy(key);
                     return sorted.Skip(int.Parse(query["skip"] ?? "0")).Take(int.Parse(query["take"] ?? "100"));
                 case "activity/getmetadata":
-                    Activity(query["activityId"]);
-                    return new JObject();
+                    return new { aktModel = Activity(query["activityId"])["aktModel"] ?? throw new HttpError(404, "Dokument czynności nie został przeanalizowany.") };
                 case "activity/attachdoc":
                     var parts = Parts(request.ContentType, body.ToArray());
                     var activity = Activity(Encoding.UTF8.GetString(parts["ActivityId"].Value));
@@ -126,8 +125,11 @@ namespace CloudService
                     activity["nazwaPliku"] = parts["DataFile"].Key;
                     return new JObject();
                 case "activity/analyseai":
-                    Activity((string)par["activityId"]);
-                    return new JObject();
+                    var analysed = Activity((string)par["activityId"]);
+                    if (!documents.ContainsKey((string)analysed["id"]))
+                        throw new HttpError(400, "Czynność nie ma dokumentu.");
+                    Analyse(analysed, Encoding.UTF8.GetString(documents[(string)analysed["id"]].Value));
+                    return new { activityId = analysed["id"] };
                 case "activity/delete":
                     activities.Remove(Activity((string)par["activityId"]));
                     documents.Remove((string)par["activityId"]);
@@ -143,6 +145,52 @@ namespace CloudService
             string token = Guid.NewGuid().ToString("N");
             tokens.Add(token);
             return token;
+        }
+
+        static JObject Value(string text)
+        {
+            return new JObject { ["value"] = new JObject { ["value"] = text } };
+        }
+
+        /// <summary>
+        /// In place of the service's reading of the document: a text document's lines "Data: 2026-01-31",
+        /// "Rodzaj: ...", "Notariusz: Imię Nazwisko", "Strona: Nazwisko Imię" (or a firm's name),
+        /// "Opłata: nazwa; kwota" fill the deed's model; the other lines are its description.
+        /// </summary>
+        static void Analyse(JObject activity, string text)
+        {
+            var model = new JObject { ["data"] = new JObject { ["value"] = new JObject { ["value"] = DateTime.Today } } };
+            var persons = new JArray();
+            var fees = new JArray();
+            var description = new List<string>();
+            foreach (string line in text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var m = Regex.Match(line, @"^(Data|Rodzaj|Notariusz|Strona|Opłata):\s*(.*)$");
+                string[] words = m.Groups[2].Value.Split(new[] { ' ' }, 2);
+                switch (m.Groups[1].Value)
+                {
+                    case "Data": model["data"]["value"]["value"] = DateTime.Parse(m.Groups[2].Value); break;
+                    case "Rodzaj": model["rodzajUmowy"] = Value(m.Groups[2].Value); break;
+                    case "Notariusz": model["notariuszModel"] = new JObject { ["imiePierwsze"] = Value(words[0]), ["nazwisko"] = Value(words.Last()) }; break;
+                    case "Strona":
+                        persons.Add(words.Length == 2 && !m.Groups[2].Value.Contains(".")
+                            ? new JObject { ["nazwisko"] = Value(words[0]), ["imiePierwsze"] = Value(words[1]) }
+                            : new JObject { ["nazwa"] = Value(m.Groups[2].Value) });
+                        break;
+                    case "Opłata":
+                        string[] fee = m.Groups[2].Value.Split(';');
+                        fees.Add(new JObject { ["nazwa"] = Value(fee[0].Trim()), ["kwota"] = Value(fee.Last().Trim()) });
+                        break;
+                    default: description.Add(line); break;
+                }
+            }
+            model["opis"] = Value(string.Join("\n", description));
+            model["osobaModels"] = persons;
+            model["oplatyModels"] = fees;
+            activity["aktModel"] = model;
+            activity["data"] = model["data"]["value"]["value"];
+            activity["rodzajUmowy"] = model["rodzajUmowy"]?["value"]?["value"];
+            activity["krotkaTrescCzynnosci"] = description.FirstOrDefault() ?? "";
         }
 
         static JObject Activity(string id)

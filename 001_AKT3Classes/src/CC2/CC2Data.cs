@@ -70,10 +70,12 @@ namespace AKT3.Classes.CC2
         public string activityId;
     }
 
-    /// <summary>Metadane aktu odczytane przez usługę.</summary>
+    /// <summary>Metadane aktu odczytane przez usługę: model aktu.</summary>
     [DataContract]
     public class AktModelData
     {
+        [DataMember]
+        public AktModel aktModel { get; set; }
     }
 
     [DataContract]
