@@ -317,60 +317,17 @@ namespace AKT3.Classes.CCApi
 
             return $"{baseUrlE}helpdesk/support-requests";
         }
-        public string WebLinkUserDetail()
+        public string WebLinkUserDetail() { return WebLink("account/user"); }
+        public string WebLinkNotariuszDetail() { return WebLink("account/notary"); }
+        public string WebLinkLicenses() { return WebLink("account/licenses"); }
+        public string WebLinkOrders() { return WebLink("account/orders"); }
+        public string WebLinkProducts() { return WebLink("shop/products"); }
+
+        /// <summary>A page of the service's site, signed in by the token when there is one (as WebHelpdeskLink).</summary>
+        string WebLink(string path)
         {
-            string baseUrlE = baseUrlEdit;
-            if (serviceUrl == ServiceUrl.Test)
-                baseUrlE = baseUrlTestEdit;
-
-            if (Token?.Length > 0)
-                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/user";
-
-            return $"{baseUrlE}account/user";
-        }
-        public string WebLinkNotariuszDetail()
-        {
-            string baseUrlE = baseUrlEdit;
-            if (serviceUrl == ServiceUrl.Test)
-                baseUrlE = baseUrlTestEdit;
-
-            if (Token?.Length > 0)
-                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/notary";
-
-            return $"{baseUrlE}account/notary";
-        }
-        public string WebLinkLicenses()
-        {
-            string baseUrlE = baseUrlEdit;
-            if (serviceUrl == ServiceUrl.Test)
-                baseUrlE = baseUrlTestEdit;
-
-            if (Token?.Length > 0)
-                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/licenses";
-
-            return $"{baseUrlE}account/licenses";
-        }
-        public string WebLinkOrders()
-        {
-            string baseUrlE = baseUrlEdit;
-            if (serviceUrl == ServiceUrl.Test)
-                baseUrlE = baseUrlTestEdit;
-
-            if (Token?.Length > 0)
-                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/account/orders";
-
-            return $"{baseUrlE}account/orders";
-        }
-        public string WebLinkProducts()
-        {
-            string baseUrlE = baseUrlEdit;
-            if (serviceUrl == ServiceUrl.Test)
-                baseUrlE = baseUrlTestEdit;
-
-            if (Token?.Length > 0)
-                return $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/shop/products";
-
-            return $"{baseUrlE}shop/products";
+            string baseUrlE = serviceUrl == ServiceUrl.Test ? baseUrlTestEdit : baseUrlEdit;
+            return Token?.Length > 0 ? $"{baseUrlE}cookie/loginbytoken?token={Token}&returl=/{path}" : baseUrlE + path;
         }
     }
 }
