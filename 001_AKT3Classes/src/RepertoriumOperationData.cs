@@ -49,8 +49,8 @@ namespace AKT3.Classes
         public static RepertoriumOperations CreateWaiting()
         {
             var lista = new RepertoriumOperations();
-            foreach (DataRow r in BD.SExQueryDT("SELECT id_czynnosci, numer_repertorium, tresc FROM czynnosc WHERE status = '" +
-                                                StatusCzynnosci.Typ.WAITINGFORIMPORT + "' ORDER BY id_czynnosci").Rows)
+            foreach (DataRow r in BD.SBD.ExQueryDT("SELECT id_czynnosci, numer_repertorium, tresc FROM czynnosc WHERE status = @p0 ORDER BY id_czynnosci",
+                                                   StatusCzynnosci.Typ.WAITINGFORIMPORT.ToString()).Rows)
             {
                 var op = new RepertoriumOperationData { IdCzynnosci = (long)r[0] };
                 op.Data.NumerRepertorium = r[1].ToString();

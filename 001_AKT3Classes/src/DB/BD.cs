@@ -80,6 +80,12 @@ namespace AKT3.DB
             return konto == DBSysUsers.SysUser ? sysPass : konto == DBSysUsers.NoviceUser ? novicePass : "";
         }
 
+        /// <summary>Konto serwera (nazwa jest stałą programu: MySQL nie przyjmuje jej jako parametru).</summary>
+        static string Konto(DBSysUsers konto)
+        {
+            return "'" + Login(konto) + "'@'%'";
+        }
+
         /// <summary>Otwiera połączenie; przy błędzie pokazuje go, gdy pokazBlad.</summary>
         public void polacz(bool pokazBlad)
         {
@@ -203,22 +209,21 @@ namespace AKT3.DB
         /// <summary>Zakłada konto (gdy go nie ma) i daje mu prawa do bazy; "*" oznacza wszystkie bazy.</summary>
         public bool UserCreate(DBSysUsers konto, string bazaDanych)
         {
-            string kto = "'" + Login(konto) + "'@'%'";
             string gdzie = bazaDanych == "*" ? "*.*" : "`" + bazaDanych.Replace("`", "``") + "`.*";
             var q = new Queries();
-            q.Add("CREATE USER IF NOT EXISTS " + kto + " IDENTIFIED BY '" + Password(konto) + "'");
-            q.Add("GRANT ALL PRIVILEGES ON " + gdzie + " TO " + kto + (konto == DBSysUsers.SysUser ? " WITH GRANT OPTION" : ""));
+            q.Add("CREATE USER IF NOT EXISTS " + Konto(konto) + " IDENTIFIED BY @p0", Password(konto));
+            q.Add("GRANT ALL PRIVILEGES ON " + gdzie + " TO " + Konto(konto) + (konto == DBSysUsers.SysUser ? " WITH GRANT OPTION" : ""));
             return ExNonQuery(q, 15) >= 0;
         }
 
         public void UserDrop(DBSysUsers konto)
         {
-            ExNonQuery("DROP USER IF EXISTS '" + Login(konto) + "'@'%'", 15);
+            ExNonQuery("DROP USER IF EXISTS " + Konto(konto), 15);
         }
 
         public void UserRemovePrivilages(DBSysUsers konto, string bazaDanych)
         {
-            ExNonQuery("REVOKE ALL PRIVILEGES ON `" + bazaDanych.Replace("`", "``") + "`.* FROM '" + Login(konto) + "'@'%'", 15);
+            ExNonQuery("REVOKE ALL PRIVILEGES ON `" + bazaDanych.Replace("`", "``") + "`.* FROM " + Konto(konto), 15);
         }
 
         public static string SExQueryS(string zapytanie)
