@@ -194,6 +194,7 @@ namespace AKT3.Tests
         [Fact]
         public void RemovingTheLastVersionThenUpdatingRecordsTheUpdate()
         {
+            BD.SBD = new BD(DBSysUsers.NotSet, TestDb.Server, "mysql", TestDb.Port);
             using (var w = new Widok(u.Db.Name))
             {
                 w.Klik("usunOstatniaWersjeTSB", "Yes", "Yes", "OK");

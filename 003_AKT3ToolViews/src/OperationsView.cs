@@ -1817,6 +1817,7 @@ namespace AKT3.Tool.Views
 
             if (b.Connected)
             {
+                DB.BD.SBD = b;
                 string ver = Classes.DataBase.Informacja.CurrentDBVersion();
                 // An empty version means there is nothing to remove, so no question is shown.
                 if (ver.Length > 0 && MessageBox.Show("Czy usunąć informację o wersji " + ver + " ?", "Uwaga !!!", MessageBoxButtons.YesNo) == DialogResult.Yes)

@@ -10,6 +10,8 @@ namespace AKT3.Tool.Views
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // A job's error is shown and the tool goes on, as Windows Forms does by default.
+            Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.ToString(), "Błąd");
             Application.Run(new MainForm());
         }
     }

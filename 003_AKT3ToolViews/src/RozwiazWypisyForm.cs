@@ -13,7 +13,7 @@ namespace AKT3.Tool.Views
     public class RozwiazWypisyForm : Form
     {
         readonly BD akt3;
-        readonly RepertoriumNumberTextBox numerRNTB = new RepertoriumNumberTextBox { Check = true, Left = 170, Top = 12, Width = 150 };
+        readonly RepertoriumNumberTextBox numerRNTB = new RepertoriumNumberTextBox { Check = true, Left = 200, Top = 12, Width = 150 };
         readonly ListView wypisyLV = new ListView { View = View.Details, FullRowSelect = true, Left = 12, Top = 44, Width = 460, Height = 200 };
         readonly Button rozwiazBT = new Button { Text = "Rozwiąż", Left = 316, Top = 254, Enabled = false };
         readonly Button zamknijBT = new Button { Text = "Zamknij", Left = 397, Top = 254 };
@@ -27,7 +27,7 @@ namespace AKT3.Tool.Views
 
             wypisyLV.Columns.Add("Numer repertorium wypisu", 200);
             wypisyLV.Columns.Add("Tytuł", 250);
-            Controls.Add(new Label { Text = "Numer repertorium czynności", Left = 12, Top = 15, Width = 155 });
+            Controls.Add(new Label { Text = "Numer repertorium czynności", Left = 12, Top = 15, AutoSize = true });
             Controls.AddRange(new Control[] { numerRNTB, wypisyLV, rozwiazBT, zamknijBT });
 
             numerRNTB.TextChanged += (s, e) => PokazWypisy();
