@@ -264,6 +264,15 @@ namespace AKT3.Tests
         }
 
         [Fact]
+        public void ClientNumbersAreCheckedByTheirChecksums()
+        {
+            Assert.Equal("OK", Walidacja.SprawdzKlienta("123-456-00-07", "44051401359", "123456785"));
+            Assert.Equal("OK", Walidacja.SprawdzKlienta("", "", "12345678512347"));
+            Assert.Equal("NIP PESEL REGON", Walidacja.SprawdzKlienta("1234560008", "44051401358", "123456784"));
+            Assert.Equal("NIP", Walidacja.SprawdzKlienta("1234567890", "", ""));
+        }
+
+        [Fact]
         public void DeleteDropsTheDatabase()
         {
             var db = new TestDb("7_drop");
