@@ -29,7 +29,8 @@ namespace AKT3.Tool.Views
 
             historia = new HistoryView { Dock = DockStyle.Fill };
             historiaTab.Controls.Add(historia);
-            operacjeTab.Controls.Add(new OperationsView { Dock = DockStyle.Fill });
+            // Added when the window loads: Mono anchors the view's log box to the tab's size only then.
+            Load += (s, e) => operacjeTab.Controls.Add(new OperationsView { Dock = DockStyle.Fill });
             zakladki.TabPages.Add(operacjeTab);
             zakladki.TabPages.Add(historiaTab);
             zakladki.SelectedIndexChanged += (s, e) =>
