@@ -11,7 +11,11 @@ namespace AKT3.Classes.Internet
         {
             try
             {
-                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+                // Mono hands no address to the desktop's browser itself: on Linux xdg-open does.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", url);
+                else
+                    Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
             catch (Exception exc)
             {
