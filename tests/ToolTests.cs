@@ -60,7 +60,11 @@ namespace AKT3.Tests
             Wersja = Q("SELECT wersja FROM informacja WHERE operacja = 'Utworzenie bazy danych systemu AKT-3'");
         }
 
-        public string Q(string sql) { return Db.Connect().ExQueryS(sql); }
+        public string Q(string sql)
+        {
+            using (BD bd = Db.Connect())
+                return bd.ExQueryS(sql);
+        }
 
         public void Dispose() { Db.Dispose(); }
     }
@@ -173,7 +177,7 @@ namespace AKT3.Tests
             Assert.Equal("1.Kowalski Jan\r\nAdres:59-700 Bolesławiec Asnyka 5 \r\nPESEL:44051401359\r\nsprzedający\r\n2.Firma",
                          u.Q("SELECT strony FROM czynnosc WHERE id_czynnosci = 901"));
             Assert.Equal("Wąsik", u.Q("SELECT nazwisko FROM klient WHERE id_klienta = 9100"));
-            Assert.Contains("`" + u.Db.Name + "`", string.Join(" ", u.Db.Connect().ExQueryDT("SHOW GRANTS FOR 'akt3'@'%'").Rows.Cast<System.Data.DataRow>().Select(r => r[0])));
+            Assert.Equal("1", u.Q("SELECT COUNT(*) FROM mysql.db WHERE User = 'akt3' AND Db = '" + u.Db.Name + "'"));
             Assert.Equal("URZĄD SKARBOWY W BOLESŁAWCU", u.Q("SELECT nazwa FROM kodus WHERE kod = '0202'"));
         }
 
