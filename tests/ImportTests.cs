@@ -206,6 +206,10 @@ namespace AKT3.Tests
                 Assert.Equal(3, m.ToCzynnoscRepertoriumZWypisami().Dane.IdUslugodawcy);
                 RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy = 0;
                 Assert.Equal(1, m.ToCzynnoscRepertoriumZWypisami().Dane.IdUslugodawcy);
+
+                db.Run("DELETE FROM uslugodawca");
+                Assert.True(BD.SExNonQuery(m.ToCzynnoscRepertoriumZWypisami().Save(new Classes.DataBase.OstatnieId(true)), 15) >= 0, BD.SBD.LastError);
+                Assert.Equal("0", Q("SELECT id_uslugodawcy FROM czynnosc"));
             }
         }
     }

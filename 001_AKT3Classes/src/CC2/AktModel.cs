@@ -57,7 +57,7 @@ namespace AKT3.Classes.CC2
                 usDostawca = usDostavcy.Find(x => x.Id_uslugodawcy == RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy);
 
             if (usDostawca == null)
-                usDostawca = usDostavcy.First();
+                usDostawca = usDostavcy.FirstOrDefault();
 
             czynnoscRepertoriumZWypisami.Dane.IdUslugodawcy = usDostawca?.Id_uslugodawcy ?? 0;
 
