@@ -24,7 +24,7 @@ namespace AKT3.Tests
     {
         const string Email = "demo@kancelaria.example", Haslo = "demo";
         readonly string savePath = EdytorConfiguration.SavePath, currentDirectory = Environment.CurrentDirectory;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "akt3-t3-" + Guid.NewGuid().ToString("N"));
+        readonly string dir = Path.Combine(Path.GetTempPath(), "akt3-cloud-" + Guid.NewGuid().ToString("N"));
 
         public CloudTests()
         {

@@ -16,7 +16,7 @@ namespace AKT3.Tests
     /// <summary>ImportUserControl (deed files, the older editor's documents, the AI tab) and AktModel.</summary>
     public class ImportTests : IDisposable
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "akt3-t5-" + Guid.NewGuid().ToString("N"));
+        readonly string dir = Path.Combine(Path.GetTempPath(), "akt3-import-" + Guid.NewGuid().ToString("N"));
         readonly string savePath = EdytorConfiguration.SavePath;
 
         public ImportTests()
@@ -60,7 +60,7 @@ namespace AKT3.Tests
         {
             string przyklad = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples/akt-przyklad.not");
             string drugi = Plik("drugi.not", "Tytul=Pełnomocnictwo", "Osoba=Wiśniewski|Piotr|", "Statystyka=101");
-            using (var db = RepertoryTests.Baza("5_import"))
+            using (var db = RepertoryTests.Baza("import"))
             using (var form = new Form())
             {
                 var c = Kontrolka(form);
@@ -91,7 +91,7 @@ namespace AKT3.Tests
         [Fact]
         public void FeesFollowTheFileListsAndABrokenFileImportsNothing()
         {
-            using (var db = RepertoryTests.Baza("5_fees"))
+            using (var db = RepertoryTests.Baza("fees"))
             using (var form = new Form())
             {
                 var c = Kontrolka(form);
@@ -122,7 +122,7 @@ namespace AKT3.Tests
         {
             File.SetLastWriteTime(Plik("pierwszy.not", "Tytul=Z edytora", "Osoba=Zając|Ewa|", "Paragraf=Treść"), new DateTime(2024, 3, 1, 10, 0, 0));
             File.SetLastWriteTime(Plik("drugi.not", "Tytul=Z drugiego dnia"), new DateTime(2024, 3, 2, 10, 0, 0));
-            using (var db = RepertoryTests.Baza("5_editor"))
+            using (var db = RepertoryTests.Baza("editor"))
             using (var form = new Form())
             {
                 RepertoriumConfiguration.OldEdytorPath = dir;
@@ -151,7 +151,7 @@ namespace AKT3.Tests
             RepertoriumConfiguration2.Repertorium.Plugins.CC2DocumentAI.DodajNaListeImpotrtuCzynnosci = true;
             try
             {
-                using (var db = RepertoryTests.Baza("5_ai"))
+                using (var db = RepertoryTests.Baza("ai"))
                 using (var form = new Form())
                 {
                     var c = Kontrolka(form);
@@ -182,7 +182,7 @@ namespace AKT3.Tests
         [Fact]
         public void AktModelBecomesAnActivityWithTheMatchingDefaultOrFirstNotary()
         {
-            using (var db = RepertoryTests.Baza("5_aktmodel"))
+            using (var db = RepertoryTests.Baza("aktmodel"))
             {
                 db.Run("INSERT INTO uslugodawca (id_uslugodawcy, imie, nazwisko) VALUES (1, 'Jan', 'Kowalski'), (2, 'Anna', 'Nowak'), (3, 'Ewa', 'Zając')");
                 var api = new CC2Api();

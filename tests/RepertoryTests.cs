@@ -21,7 +21,7 @@ namespace AKT3.Tests
         /// <summary>A database with the repertory tables, the deed types and one ostatnie_id row.</summary>
         internal static TestDb Baza(string nazwa)
         {
-            var db = new TestDb("4_" + nazwa);
+            var db = new TestDb("repertory_" + nazwa);
             var q = new Queries();
             q.AddRange(XPCzynnosc.SQL_Create());
             q.AddRange(XPOplata.SQL_Create());
@@ -77,7 +77,7 @@ namespace AKT3.Tests
 
         static string Rodzaje(long idCzynnosci)
         {
-            return Q("SELECT GROUP_CONCAT(id_rodzaju, ':', czy_nadrzedny ORDER BY id_rodzaju) FROM powiazanie_czynnosc_rodzaj WHERE id_czynnosci = " + idCzynnosci);
+            return TestDb.Q(BD.SBD, "SELECT GROUP_CONCAT(id_rodzaju, ':', czy_nadrzedny ORDER BY id_rodzaju) FROM powiazanie_czynnosc_rodzaj WHERE id_czynnosci = @p0", idCzynnosci);
         }
 
         static object[] Wlasciwosci(object o)

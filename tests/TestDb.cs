@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using AKT3.DataBase;
 using AKT3.DB;
 
 namespace AKT3.Tests
@@ -13,7 +14,7 @@ namespace AKT3.Tests
 
         public TestDb(string name)
         {
-            Name = "t_" + name.ToLowerInvariant();
+            Name = "akt3_test_" + name.ToLowerInvariant();
             using (var root = new BD(DBSysUsers.NotSet, Server, "mysql", Port))
             {
                 root.ExNonQuery("DROP DATABASE IF EXISTS `" + Name + "`", 15);
@@ -29,9 +30,20 @@ namespace AKT3.Tests
 
         public void Run(params string[] sql)
         {
-            foreach (string s in sql)
-                if (BD.SBD.ExNonQuery(s, 15) < 0)
-                    throw new Exception(s + ": " + BD.SBD.LastError);
+            Run(new Queries(sql));
+        }
+
+        public void Run(Queries q)
+        {
+            if (BD.SBD.ExNonQuery(q, 15) < 0)
+                throw new Exception(BD.SBD.LastError);
+        }
+
+        /// <summary>The first cell of a query with values @p0.., "" when there is no row.</summary>
+        public static string Q(BD bd, string sql, params object[] wartosci)
+        {
+            var dt = bd.ExQueryDT(sql, wartosci);
+            return dt.Rows.Count == 0 ? "" : dt.Rows[0][0].ToString();
         }
 
         public void Dispose()

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using AKT3.Classes;
 using AKT3.Controls;
 using AKT3.Controls.Common;
+using AKT3.DataBase;
 using AKT3.DB;
 using AKT3.Tool.Views;
 using Microsoft.Win32;
@@ -44,10 +45,10 @@ namespace AKT3.Tests
         public void Dispose() { form.Dispose(); }
     }
 
-    /// <summary>A database made by the tool's "Utwórz" (T1), shared by the jobs that need a whole one.</summary>
+    /// <summary>A database made by the tool's "Utwórz", shared by the jobs that need a whole one.</summary>
     public sealed class UtworzonaBaza : IDisposable
     {
-        public readonly TestDb Db = new TestDb("7_tool");
+        public readonly TestDb Db = new TestDb("tool");
         public readonly string Logi, Wersja;
 
         public UtworzonaBaza()
@@ -60,10 +61,10 @@ namespace AKT3.Tests
             Wersja = Q("SELECT wersja FROM informacja WHERE operacja = 'Utworzenie bazy danych systemu AKT-3'");
         }
 
-        public string Q(string sql)
+        public string Q(string sql, params object[] wartosci)
         {
             using (BD bd = Db.Connect())
-                return bd.ExQueryS(sql);
+                return TestDb.Q(bd, sql, wartosci);
         }
 
         public void Dispose() { Db.Dispose(); }
@@ -120,9 +121,11 @@ namespace AKT3.Tests
         public void StatisticsCheckMovesTheSuperiorFlagOff101()
         {
             string rok = DateTime.Now.ToString("yyyy");
-            u.Db.Run(Czynnosci("(700, '70/" + rok + "', 1, ''), (701, '71/" + rok + "', 2, '')"),
-                     "INSERT INTO powiazanie_czynnosc_rodzaj (id_czynnosci, id_rodzaju, czy_nadrzedny) VALUES (700, (SELECT id_rodzaju FROM rodzaj WHERE numer = 101), 1), " +
-                     "(700, (SELECT MIN(id_rodzaju) FROM rodzaj WHERE numer BETWEEN 1 AND 60), 0), (701, (SELECT MIN(id_rodzaju) FROM rodzaj WHERE numer BETWEEN 1 AND 60), 1)");
+            var q = new Queries();
+            q.Add(Czynnosci("(700, @p0, 1, ''), (701, @p1, 2, '')"), "70/" + rok, "71/" + rok);
+            q.Add("INSERT INTO powiazanie_czynnosc_rodzaj (id_czynnosci, id_rodzaju, czy_nadrzedny) VALUES (700, (SELECT id_rodzaju FROM rodzaj WHERE numer = 101), 1), " +
+                  "(700, (SELECT MIN(id_rodzaju) FROM rodzaj WHERE numer BETWEEN 1 AND 60), 0), (701, (SELECT MIN(id_rodzaju) FROM rodzaj WHERE numer BETWEEN 1 AND 60), 1)");
+            u.Db.Run(q);
             using (var w = new Widok(u.Db.Name))
                 w.Klik("sprawdzStatTSButton");
             Assert.Equal("0,1", u.Q("SELECT GROUP_CONCAT(p.czy_nadrzedny ORDER BY r.numer DESC) FROM powiazanie_czynnosc_rodzaj p JOIN rodzaj r USING(id_rodzaju) WHERE id_czynnosci = 700"));
@@ -177,7 +180,7 @@ namespace AKT3.Tests
             Assert.Equal("1.Kowalski Jan\r\nAdres:59-700 Bolesławiec Asnyka 5 \r\nPESEL:44051401359\r\nsprzedający\r\n2.Firma",
                          u.Q("SELECT strony FROM czynnosc WHERE id_czynnosci = 901"));
             Assert.Equal("Wąsik", u.Q("SELECT nazwisko FROM klient WHERE id_klienta = 9100"));
-            Assert.Equal("1", u.Q("SELECT COUNT(*) FROM mysql.db WHERE User = 'akt3' AND Db = '" + u.Db.Name + "'"));
+            Assert.Equal("1", u.Q("SELECT COUNT(*) FROM mysql.db WHERE User = 'akt3' AND Db = @p0", u.Db.Name));
             Assert.Equal("URZĄD SKARBOWY W BOLESŁAWCU", u.Q("SELECT nazwa FROM kodus WHERE kod = '0202'"));
         }
 
@@ -212,7 +215,7 @@ namespace AKT3.Tests
         public void ExportedDatabaseIsLoadedBackUnderAnotherName()
         {
             string plik = Path.Combine(Path.GetTempPath(), "akt3-kopia.sql");
-            var kopia = new TestDb("7_kopia");
+            var kopia = new TestDb("tool_kopia");
             kopia.Dispose();
             try
             {
@@ -252,7 +255,7 @@ namespace AKT3.Tests
         [Fact]
         public void UpdateBringsAnOlderDatabaseToTheCurrentVersion()
         {
-            using (var db = new TestDb("7_update"))
+            using (var db = new TestDb("tool_update"))
             {
                 db.Run(Classes.DBQueries.CreateInformacjaTable.Create()[0], "INSERT INTO informacja (data, wersja, operacja) VALUES (NOW(), '4.1.0', 'stara')",
                        Classes.XPO.Database.XPCzynnosc.SQL_Create()[0]);
@@ -279,19 +282,19 @@ namespace AKT3.Tests
         [Fact]
         public void DeleteDropsTheDatabase()
         {
-            var db = new TestDb("7_drop");
+            var db = new TestDb("tool_drop");
             using (var w = new Widok(db.Name))
             {
                 w.Klik("toolStripButton2", "Yes");
                 Assert.Equal("Zakończono usuwanie", w.Logi);
             }
-            Assert.Equal("", new BD(DBSysUsers.NotSet, TestDb.Server, "mysql", TestDb.Port).ExQueryS("SHOW DATABASES LIKE '" + db.Name + "'"));
+            Assert.Equal("", TestDb.Q(new BD(DBSysUsers.NotSet, TestDb.Server, "mysql", TestDb.Port), "SHOW DATABASES LIKE @p0", db.Name));
         }
 
         [Fact]
         public void JobsRefuseAnEmptyPersonAnotherVersionAndAnUnreachableServer()
         {
-            using (var db = new TestDb("7_refuse"))
+            using (var db = new TestDb("tool_refuse"))
             {
                 db.Run(Classes.DBQueries.CreateInformacjaTable.Create()[0], "INSERT INTO informacja (data, wersja, operacja) VALUES (NOW(), '4.0.0', 'stara')");
                 using (var w = new Widok(db.Name))
