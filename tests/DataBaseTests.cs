@@ -92,14 +92,30 @@ namespace AKT3.Tests
         {
             string path = Path.GetTempFileName();
             File.WriteAllLines(path, new[] { "[Repertorium]", "IP=10.1.2.3", "Baza = kancelaria", "Port=3310", "AutoLogin=1", "; OldEdytorPath=x", "OldEdytorPath=/srv/akt", "IdDomyslnegoUslugodawcy=7" });
-            RepertoriumConfiguration.Load(path);
-            Assert.Equal("10.1.2.3", RepertoriumConfiguration.IP);
-            Assert.Equal("kancelaria", RepertoriumConfiguration.Baza);
-            Assert.Equal(3310, RepertoriumConfiguration.Port);
-            Assert.True(RepertoriumConfiguration.AutoLogin);
-            Assert.Equal("/srv/akt", RepertoriumConfiguration.OldEdytorPath);
-            Assert.Equal(7, RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy);
-            File.Delete(path);
+            string ip = RepertoriumConfiguration.IP, baza = RepertoriumConfiguration.Baza, edytor = RepertoriumConfiguration.OldEdytorPath;
+            int port = RepertoriumConfiguration.Port;
+            bool autoLogin = RepertoriumConfiguration.AutoLogin;
+            long uslugodawca = RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy;
+            try
+            {
+                RepertoriumConfiguration.Load(path);
+                Assert.Equal("10.1.2.3", RepertoriumConfiguration.IP);
+                Assert.Equal("kancelaria", RepertoriumConfiguration.Baza);
+                Assert.Equal(3310, RepertoriumConfiguration.Port);
+                Assert.True(RepertoriumConfiguration.AutoLogin);
+                Assert.Equal("/srv/akt", RepertoriumConfiguration.OldEdytorPath);
+                Assert.Equal(7, RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy);
+            }
+            finally
+            {
+                RepertoriumConfiguration.IP = ip;
+                RepertoriumConfiguration.Baza = baza;
+                RepertoriumConfiguration.Port = port;
+                RepertoriumConfiguration.AutoLogin = autoLogin;
+                RepertoriumConfiguration.OldEdytorPath = edytor;
+                RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy = uslugodawca;
+                File.Delete(path);
+            }
         }
     }
 }
