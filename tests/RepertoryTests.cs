@@ -77,7 +77,7 @@ namespace AKT3.Tests
 
         static string Rodzaje(long idCzynnosci)
         {
-            return TestDb.Q(BD.SBD, "SELECT GROUP_CONCAT(id_rodzaju, ':', czy_nadrzedny ORDER BY id_rodzaju) FROM powiazanie_czynnosc_rodzaj WHERE id_czynnosci = @p0", idCzynnosci);
+            return BD.SBD.ExQueryS("SELECT GROUP_CONCAT(id_rodzaju, ':', czy_nadrzedny ORDER BY id_rodzaju) FROM powiazanie_czynnosc_rodzaj WHERE id_czynnosci = @p0", idCzynnosci);
         }
 
         static object[] Wlasciwosci(object o)

@@ -39,13 +39,6 @@ namespace AKT3.Tests
                 throw new Exception(BD.SBD.LastError);
         }
 
-        /// <summary>The first cell of a query with values @p0.., "" when there is no row.</summary>
-        public static string Q(BD bd, string sql, params object[] wartosci)
-        {
-            var dt = bd.ExQueryDT(sql, wartosci);
-            return dt.Rows.Count == 0 ? "" : dt.Rows[0][0].ToString();
-        }
-
         public void Dispose()
         {
             using (var root = new BD(DBSysUsers.NotSet, Server, "mysql", Port))

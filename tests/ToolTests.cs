@@ -64,7 +64,7 @@ namespace AKT3.Tests
         public string Q(string sql, params object[] wartosci)
         {
             using (BD bd = Db.Connect())
-                return TestDb.Q(bd, sql, wartosci);
+                return bd.ExQueryS(sql, wartosci);
         }
 
         public void Dispose() { Db.Dispose(); }
@@ -288,7 +288,7 @@ namespace AKT3.Tests
                 w.Klik("toolStripButton2", "Yes");
                 Assert.Equal("Zakończono usuwanie", w.Logi);
             }
-            Assert.Equal("", TestDb.Q(new BD(DBSysUsers.NotSet, TestDb.Server, "mysql", TestDb.Port), "SHOW DATABASES LIKE @p0", db.Name));
+            Assert.Equal("", new BD(DBSysUsers.NotSet, TestDb.Server, "mysql", TestDb.Port).ExQueryS("SHOW DATABASES LIKE @p0", db.Name));
         }
 
         [Fact]

@@ -137,9 +137,9 @@ namespace AKT3.DB
         }
 
         /// <summary>Pierwsza komórka wyniku jako tekst, "" gdy brak wiersza lub błąd.</summary>
-        public string ExQueryS(string zapytanie)
+        public string ExQueryS(string zapytanie, params object[] wartosci)
         {
-            DataTable dt = ExQueryDT(zapytanie);
+            DataTable dt = ExQueryDT(zapytanie, wartosci);
             if (dt.Rows.Count == 0 || dt.Columns.Count == 0)
                 return "";
             return dt.Rows[0][0].ToString();
