@@ -48,12 +48,23 @@ start_postgres() {
   fi
 }
 
-# The cloud service's host names point at this machine; its stand-in (stubs/CloudService) runs on port 7020.
+# The cloud service's host names point at this machine; its stand-in (stubs/CloudService) runs on port 7020
+# over HTTPS, with a certificate made here once, which Mono's HttpListener serves and this user's Mono trusts.
 start_cloud() {
   local hosts="127.0.0.1 api.notarycloud.example test-api.notarycloud.example notarycloud.example test.notarycloud.example portal.example"
   grep -qxF "$hosts" /etc/hosts || echo "$hosts" >>/etc/hosts
   (exec 3<>/dev/tcp/127.0.0.1/7020) 2>/dev/null && return 0
-  mkdir -p "$DATA"
+  local cert=~/.config/.mono/httplistener/7020
+  mkdir -p "$DATA" ~/.config/.mono/httplistener
+  if [ ! -f $cert.cer ]; then
+    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=api.notarycloud.example" \
+      -addext "subjectAltName=DNS:api.notarycloud.example,DNS:test-api.notarycloud.example" \
+      -keyout "$DATA/cloud.key" -out "$DATA/cloud.pem" 2>/dev/null
+    openssl x509 -in "$DATA/cloud.pem" -outform DER -out $cert.cer
+    openssl rsa -in "$DATA/cloud.key" -outform PVK -pvk-none -out $cert.pvk 2>/dev/null
+  fi
+  openssl x509 -inform DER -in $cert.cer -out "$DATA/cloud.pem"
+  cert-sync --quiet --user "$DATA/cloud.pem"
   mono stubs/CloudService/bin/Debug/net48/CloudService.exe --user demo@kancelaria.example --password demo \
     >"$DATA/cloud.log" 2>&1 &
   for _ in $(seq 30); do

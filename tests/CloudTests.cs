@@ -45,6 +45,7 @@ namespace AKT3.Tests
         {
             var api = new CC2Api();
             Assert.True(api.AuthenticateUser(Email, Haslo).Ok);
+            Assert.True(api.Authenticate2(Email, Haslo).Ok);
             Assert.True(new CC2Api().AutchTokenCheck());
             Assert.Equal(Email, new CC2Api().User);
 

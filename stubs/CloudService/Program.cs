@@ -1,6 +1,6 @@
 // Stand-in for the cloud AI document service that AKT3's CC2Api calls (api.notarycloud.example:7020,
-// test-api.notarycloud.example:7020), which can't be had here. An HttpListener on port 7020 with the
-// endpoints CC2Api uses; activities kept in memory; sign-in checks the one account given on the
+// test-api.notarycloud.example:7020), which can't be had here. An HttpListener on port 7020 (HTTPS, with the
+// certificate run.sh makes and puts where Mono's HttpListener reads it) with the endpoints CC2Api uses; activities kept in memory; sign-in checks the one account given on the
 // command line:  mono CloudService.exe --user demo@kancelaria.example --password demo
 // Its licence endpoint never answers with a licence.
 using System;
@@ -39,7 +39,7 @@ namespace CloudService
             user = args[Array.IndexOf(args, "--user") + 1];
             password = args[Array.IndexOf(args, "--password") + 1];
             var listener = new HttpListener();
-            listener.Prefixes.Add("http://*:7020/");
+            listener.Prefixes.Add("https://*:7020/");
             listener.Start();
             Console.WriteLine("Cloud service stand-in on port 7020, account " + user);
             while (true)
@@ -79,7 +79,7 @@ namespace CloudService
                 ? JObject.Parse(Encoding.UTF8.GetString(body.ToArray())) : new JObject();
             var query = request.QueryString;
 
-            if (path == "authentication/Authenticate")
+            if (path == "authentication/Authenticate" || path == "Authenticate")
             {
                 if ((string)par["eMail"] == user && (string)par["password"] == password
                     || tmpPassword != null && (string)par["tmpPassword"] == tmpPassword)

@@ -33,7 +33,7 @@ namespace AKT3.Classes.BasicData
             NazwaDod = ""; 
 
             StanNa = new DateTime(2015, 1, 1);
-            AktywneOd = DB.Vars.GetMaxDateTime();
+            AktywneOd = StanNa;
             AktywneDo = DB.Vars.GetMaxDateTime();
         }
     }

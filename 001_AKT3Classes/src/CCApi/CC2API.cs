@@ -21,8 +21,8 @@ namespace AKT3.Classes.CCApi
 
     public class CC2Api : RestApiBase
     {
-        const string baseUrl = "http://api.notarycloud.example:7020/";
-        const string baseUrlTest = "http://test-api.notarycloud.example:7020/";
+        const string baseUrl = "https://api.notarycloud.example:7020/";
+        const string baseUrlTest = "https://test-api.notarycloud.example:7020/";
         const string credTarget = "api.notarycloud.example";
         const string baseUrlEdit = "https://notarycloud.example/";
         const string baseUrlTestEdit = "https://test.notarycloud.example/";
@@ -75,34 +75,32 @@ namespace AKT3.Classes.CCApi
 
             WebRequest request = null;
             HttpWebResponse response = null;
-            request = WebRequest.Create(baseUrl + method);
+            request = WebRequest.Create(BaseUrl + method);
             request.Method = "POST";
             request.ContentType = "application/json; charset=utf-8";
 
-            var content = "{\r\n  \"eMail\": \"string\",\r\n  \"password\": \"string\"}";
+            var content = Newtonsoft.Json.JsonConvert.SerializeObject(authenticateUserPar);
             var byteArray = Encoding.UTF8.GetBytes(content);
 
             request.ContentLength = byteArray.Length;
-            var dataStream = request.GetRequestStream();
-            dataStream.Write(byteArray, 0, byteArray.Length);
+            using (var dataStream = request.GetRequestStream())
+                dataStream.Write(byteArray, 0, byteArray.Length);
 
             try
             {
-                var r111 = request.GetResponse();
-                response = (HttpWebResponse)request.GetResponse();
-
-                if (response.StatusCode == System.Net.HttpStatusCode.OK)
-                {
-                    StreamReader sr = new StreamReader(response.GetResponseStream());
-                    string responseString = sr.ReadToEnd();
-                    restResponse.Parse(responseString);
-                }
-                else
-                {
-                    StreamReader sr = new StreamReader(response.GetResponseStream());
-                    string responseString = sr.ReadToEnd();
-                    restResponse.Parse(responseString);
-                }
+                using (response = (HttpWebResponse)request.GetResponse())
+                    if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                    {
+                        StreamReader sr = new StreamReader(response.GetResponseStream());
+                        string responseString = sr.ReadToEnd();
+                        restResponse.Parse(responseString);
+                    }
+                    else
+                    {
+                        StreamReader sr = new StreamReader(response.GetResponseStream());
+                        string responseString = sr.ReadToEnd();
+                        restResponse.Parse(responseString);
+                    }
 
             }
             catch (Exception exc)
@@ -295,7 +293,7 @@ namespace AKT3.Classes.CCApi
                 return false;
 
             var resp = restCall<ActivitiCreatePar, ActivitiAiData>("activity/analyseai", new ActivitiCreatePar() { activityId= activityId }, "POST", this.Token, "");
-            return true;
+            return resp?.Ok == true;
         }
 
         public string ActivitiEditLink(string activitiId)
