@@ -58,8 +58,9 @@ namespace AKT3.Tests
         [Fact]
         public void DeedFilesAreImportedOnceListedPreviewedAndDeleted()
         {
-            string przyklad = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples/akt-przyklad.not");
-            string drugi = Plik("drugi.not", "Tytul=Pełnomocnictwo", "Osoba=Wiśniewski|Piotr|", "Statystyka=101");
+            string przyklad = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../examples/akt-przyklad.not"));
+            // A path with backslashes, as on Windows (MONO_IOMAP=all reads it here).
+            string drugi = Plik("drugi.not", "Tytul=Pełnomocnictwo", "Osoba=Wiśniewski|Piotr|", "Statystyka=101").Replace("/drugi", "\\drugi");
             using (var db = RepertoryTests.Baza("import"))
             using (var form = new Form())
             {
@@ -69,8 +70,8 @@ namespace AKT3.Tests
                 Assert.False(TestDb.Field<DateTimePicker>(c, "dateTimePicker1").Enabled);
                 Assert.Equal(0, lista.Items.Count);
 
-                foreach (string p in new[] { przyklad, przyklad, drugi })
-                    using (new Okna(Okna.Plik(Path.GetFullPath(p), "Open")))
+                foreach (string p in new[] { przyklad, przyklad, drugi, drugi })
+                    using (new Okna(Okna.Plik(p, "Open")))
                         otworz.PerformClick();
                 Assert.Equal(2, lista.Items.Count);
                 Assert.Equal("2 -5 2 3", Q("SELECT CONCAT_WS(' ', COUNT(*), MIN(numer_aktu), (SELECT COUNT(*) FROM powiazanie_czynnosc_klient WHERE id_czynnosci = MIN(c.id_czynnosci)), " +
@@ -112,7 +113,7 @@ namespace AKT3.Tests
                 Okna okna;
                 using (okna = new Okna(Okna.Plik(Plik("zly.not", "to nie jest linia pliku aktu"), "Open"), "OK"))
                     otworz.PerformClick();
-                Assert.Contains("Błąd przy próbie importu", okna.Teksty.Last());
+                Assert.Contains("Niepoprawna linia pliku", okna.Teksty.Last());
                 Assert.Equal("2", Q("SELECT COUNT(*) FROM czynnosc"));
             }
         }

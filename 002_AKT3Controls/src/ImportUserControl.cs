@@ -382,8 +382,8 @@ namespace AKT3.Controls
 		{
 			if(e.KeyCode == System.Windows.Forms.Keys.Delete)
 				this.usunImportButton_Click(null,null);
-			// Every key press is marked as handled, not only Delete.
-			e.Handled = true;
+			// Only Delete is handled here; the other keys keep the list's own navigation.
+			e.Handled = e.KeyCode == System.Windows.Forms.Keys.Delete;
 		}
 
 		private void dateTimePicker1_CloseUp(object sender, System.EventArgs e)
@@ -459,6 +459,8 @@ namespace AKT3.Controls
 							data.Paragrafy?.Clear();
 							data.Statystyka?.Clear();
 						}
+						// The parser's error is shown below, in place of a later null reference.
+						throw;
 					}
 
 					AKT3.Classes.DataBase.OstatnieId nrcz = new AKT3.Classes.DataBase.OstatnieId();
@@ -467,9 +469,8 @@ namespace AKT3.Controls
 					try
 					{
 						nrcz.Load();
-						// Backslashes are doubled before the path goes into the SQL text below and
-						// into the stored repertory number.
-						string path_part = this.openFileDialog.FileName.Replace("\\","\\\\");
+						// The path is stored as it is; the search below escapes it for LIKE.
+						string path_part = this.openFileDialog.FileName;
 
 						iccz.Dane.ZnacznikCzasu = DateTime.Now;
 						iccz.Dane.Status        = StatusCzynnosci.Typ.WAITINGFORIMPORT;
@@ -742,7 +743,8 @@ namespace AKT3.Controls
 						// Finds an earlier import of the same file by its path prefix. Its rows
 						// are removed before the new save, so importing a file again replaces it
 						// instead of duplicating it.
-						queries.Add("SELECT @a:=id_czynnosci FROM czynnosc WHERE numer_repertorium LIKE '" + path_part.Replace("'", "''") + "%'");
+						queries.Add("SELECT @a:=id_czynnosci FROM czynnosc WHERE numer_repertorium LIKE @p0",
+							path_part.Replace("\\", "\\\\").Replace("%", "\\%").Replace("_", "\\_") + "%");
 						queries.Add("DELETE FROM Czynnosc WHERE id_czynnosci=@a");
 						queries.Add("DELETE FROM Oplata WHERE id_czynnosci=@a");
 						queries.Add("DELETE FROM Powiazanie_czynnosc_wypis WHERE id_czynnosci=@a OR id_wypisu=@a");

@@ -23,7 +23,8 @@ namespace AKT3.Controls.CC2
         private void loginBT_Click(object sender, EventArgs e)
         {
             // Modal: the links form is blocked until the login dialog closes.
-            new LoginDialog().ShowDialog();
+            using (var dialog = new LoginDialog())
+                dialog.ShowDialog();
         }
 
         private void LinkDaneKontaUzytkownika_Click(object sender, EventArgs e)
