@@ -125,14 +125,15 @@ namespace AKT3.Tests
                     wstaw.PerformClick();
                 }
 
-                Assert.Equal("1:1/2024:1:2024-01-10,2:2/2024:0:2024-01-11,3:20/2024:2:2024-01-11,4:21/2024:0:2024-01-11,5:22/2024:0:2024-01-11,6:3/2024:3:2024-01-12,7:4/2024:0:2024-01-13",
+                // The new entries go before 2/2024, between it and 1/2024, in the dates shown.
+                Assert.Equal("1:1/2024:1:2024-01-10,2:20/2024:2:2024-01-11,3:21/2024:0:2024-01-11,4:22/2024:0:2024-01-11,5:2/2024:0:2024-01-11,6:3/2024:3:2024-01-12,7:4/2024:0:2024-01-13",
                              Q("SELECT GROUP_CONCAT(id_czynnosci, ':', numer_repertorium, ':', numer_aktu, ':', data ORDER BY id_czynnosci) FROM czynnosc"));
-                Assert.Equal("Do uzupełnienia|Wypis do uzupełnienia|AKTUALNE", Q("SELECT CONCAT(a.tytul, '|', w.tytul, '|', w.status) FROM czynnosc a, czynnosc w WHERE a.id_czynnosci = 3 AND w.id_czynnosci = 5"));
-                Assert.Equal("1,2,4,5,6,7", Q("SELECT GROUP_CONCAT(id_czynnosci ORDER BY id_czynnosci) FROM oplata"));
-                Assert.Equal("3:4,3:5,6:7", Q("SELECT GROUP_CONCAT(id_czynnosci, ':', id_wypisu ORDER BY id_czynnosci, id_wypisu) FROM powiazanie_czynnosc_wypis"));
+                Assert.Equal("Do uzupełnienia|Wypis do uzupełnienia|AKTUALNE", Q("SELECT CONCAT(a.tytul, '|', w.tytul, '|', w.status) FROM czynnosc a, czynnosc w WHERE a.id_czynnosci = 2 AND w.id_czynnosci = 4"));
+                Assert.Equal("1,3,4,5,6,7", Q("SELECT GROUP_CONCAT(id_czynnosci ORDER BY id_czynnosci) FROM oplata"));
+                Assert.Equal("2:3,2:4,6:7", Q("SELECT GROUP_CONCAT(id_czynnosci, ':', id_wypisu ORDER BY id_czynnosci, id_wypisu) FROM powiazanie_czynnosc_wypis"));
                 Assert.Equal("12:1,20:0", Rodzaje(6));
                 Assert.Equal("901:0", Rodzaje(7));
-                Assert.Equal("1,2,6,7", Q("SELECT GROUP_CONCAT(id_czynnosci ORDER BY id_czynnosci) FROM powiazanie_czynnosc_klient"));
+                Assert.Equal("1,5,6,7", Q("SELECT GROUP_CONCAT(id_czynnosci ORDER BY id_czynnosci) FROM powiazanie_czynnosc_klient"));
                 foreach (string t in new[] { "karta_transakcji", "powiazanie_czynnosc_dokument", "powiazanie_czynnosc_poprawka", "powiazanie_czynnosc_faktura", "zalacznik" })
                     Assert.Equal("6", Q("SELECT id_czynnosci FROM " + t));
                 Assert.Equal("8:7", Q("SELECT CONCAT(id_czynnosci, ':', id_oplaty) FROM ostatnie_id"));
@@ -168,7 +169,7 @@ namespace AKT3.Tests
                     timer.Dispose();
                     Assert.Equal("Błąd zapisu czynności repertorium", tytul);
                 }
-                Assert.Equal("1,3", Q("SELECT GROUP_CONCAT(id_czynnosci ORDER BY id_czynnosci) FROM czynnosc"));
+                Assert.Equal("2,3", Q("SELECT GROUP_CONCAT(id_czynnosci ORDER BY id_czynnosci) FROM czynnosc"));
             }
         }
 
@@ -230,6 +231,15 @@ namespace AKT3.Tests
 
                 TestDb.Field<Button>(form, "koniecBT").PerformClick();
                 Assert.True(form.IsDisposed);
+
+                // With fewer than 54 categories in the database, the last one is preselected.
+                db.Run("DELETE FROM rodzaj WHERE numer BETWEEN 30 AND 60");
+                using (var mniej = new ZmienStatystykeForm())
+                {
+                    mniej.Show();
+                    nowa = TestDb.Field<ComboBox>(mniej, "newStatCB");
+                    Assert.Equal(nowa.Items.Count - 1, nowa.SelectedIndex);
+                }
             }
         }
 

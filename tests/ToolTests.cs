@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using AKT3.Classes;
 using AKT3.Controls;
@@ -43,6 +47,64 @@ namespace AKT3.Tests
         public string Logi { get { return Pole<RichTextBox>("logs").Text; } }
 
         public void Dispose() { form.Dispose(); }
+    }
+
+    /// <summary>
+    /// The test server on a port of its own, as a server typed with a port other than 3307: each
+    /// connection is passed on to 127.0.0.1:3307, and what the clients sent is kept.
+    /// </summary>
+    sealed class InnyPort : IDisposable
+    {
+        readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        readonly MemoryStream wyslane = new MemoryStream();
+
+        public InnyPort()
+        {
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        TcpClient klient = listener.AcceptTcpClient(), serwer = new TcpClient(TestDb.Server, TestDb.Port);
+                        Przekazuj(klient, serwer, wyslane);
+                        Przekazuj(serwer, klient, null);
+                    }
+                }
+                catch (SocketException)
+                {
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        public string Wyslane { get { lock (wyslane) return Encoding.UTF8.GetString(wyslane.ToArray()); } }
+
+        static void Przekazuj(TcpClient z, TcpClient dokad, MemoryStream zapis)
+        {
+            new Thread(() =>
+            {
+                var bufor = new byte[8192];
+                try
+                {
+                    for (int n; (n = z.GetStream().Read(bufor, 0, bufor.Length)) > 0;)
+                    {
+                        if (zapis != null)
+                            lock (zapis)
+                                zapis.Write(bufor, 0, n);
+                        dokad.GetStream().Write(bufor, 0, n);
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                dokad.Close();
+            }) { IsBackground = true }.Start();
+        }
+
+        public void Dispose() { listener.Stop(); }
     }
 
     /// <summary>A database made by the tool's "Utwórz", shared by the jobs that need a whole one.</summary>
@@ -177,6 +239,7 @@ namespace AKT3.Tests
                 w.Klik("toolStripLabel1");
                 Assert.Contains("Udana aktualizacja kodów Urzędów Skarbowych", w.Logi);
             }
+            Assert.Equal("0", u.Q("SELECT COUNT(*) FROM czynnosc WHERE strony = 'stare'"));
             Assert.Equal("1.Kowalski Jan\r\nAdres:59-700 Bolesławiec Asnyka 5 \r\nPESEL:44051401359\r\nsprzedający\r\n2.Firma",
                          u.Q("SELECT strony FROM czynnosc WHERE id_czynnosci = 901"));
             Assert.Equal("Wąsik", u.Q("SELECT nazwisko FROM klient WHERE id_klienta = 9100"));
@@ -219,11 +282,15 @@ namespace AKT3.Tests
             kopia.Dispose();
             try
             {
-                using (var w = new Widok(u.Db.Name))
+                // Both go to the port typed in the box.
+                using (var port = new InnyPort())
+                using (var w = new Widok(u.Db.Name, port.Port))
                 {
                     Assert.Contains("Zapisano bazę", w.Klik("exportDB_TSB", Okna.Plik(plik, "Save"), "OK").Teksty.Last());
+                    Assert.Contains("show create table `rodzaj`", port.Wyslane);
                     w.Pole<TextBox>("bazaDanychTextBox").Text = kopia.Name;
                     Assert.Contains("Wczytano bazę", w.Klik("importDB_TSB", Okna.Plik(plik, "Open"), "OK").Teksty.Last());
+                    Assert.Contains("INSERT INTO `rodzaj` VALUES", port.Wyslane);
                 }
                 Assert.Equal(u.Q("SELECT COUNT(*) FROM rodzaj"), kopia.Connect().ExQueryS("SELECT COUNT(*) FROM rodzaj"));
             }

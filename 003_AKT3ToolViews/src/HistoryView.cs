@@ -56,8 +56,7 @@ namespace AKT3.Tool.Views
     /// </summary>
     public void UpdateHistoryList()
     {
-      // Any failure while loading is swallowed, leaving the list empty or partly filled with no
-      // message.
+      // A failure while loading is shown; the list stays empty or partly filled.
       try
       {
         informations.Items.Clear();
@@ -66,8 +65,9 @@ namespace AKT3.Tool.Views
           informations.Items.Add(new ListViewItem( new string[] { info.Data.ToString("yyyy-MM-dd HH:mm:ss"),
                                                                   info.Wersja, info.Operacja }));
       }
-      catch
+      catch(Exception ex)
       {
+        MessageBox.Show(ex.Message, "Historia");
       }
     }
   }

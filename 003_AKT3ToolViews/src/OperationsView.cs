@@ -579,8 +579,8 @@ namespace AKT3.Tool.Views
             // credentials.
             DB.BD.SBD = new DB.BD(this.ipTextBox.Text, this.bazaDanychTextBox.Text, this.rootTextBox.Text, this.hasloTextBox.Text, this.portTB.Value);
 
-            ZmienStatystykeForm f = new ZmienStatystykeForm();
-            f.ShowDialog();
+            using (ZmienStatystykeForm f = new ZmienStatystykeForm())
+                f.ShowDialog();
         }
 
         private void KontrolaKlientow()
@@ -1328,7 +1328,7 @@ namespace AKT3.Tool.Views
                 string idpow = r["id_powiazania"].ToString();
 
                 // An empty id_powiazania means the activity has no type link at all. Its repertory
-                // number is only collected into naprawa and is not modified.
+                // number is collected into naprawa, written to the log, and is not modified.
                 if (idpow.Length == 0)
                 {
                     naprawa += r["numer_repertorium"].ToString() + ", ";
@@ -1346,6 +1346,7 @@ namespace AKT3.Tool.Views
                     }
                 }
             }
+            logs.Text += naprawa + "\r\n";
         }
 
         private void wstawCzynnoscPomiedzyInneBT_Click(object sender, EventArgs e)
@@ -1391,9 +1392,8 @@ namespace AKT3.Tool.Views
                 return;
             }
 
-            // The import runs with whichever account connected, on port 3307, and not with the
-            // port typed in the box.
-            Lib.Baza.ImportFromFile(this.bazaDanychTextBox.Text, this.ipTextBox.Text, baza.Uzytkownik, baza.Haslo, string.Empty, 3307);
+            // The import runs with whichever account connected, on the port typed in the box.
+            Lib.Baza.ImportFromFile(this.bazaDanychTextBox.Text, this.ipTextBox.Text, baza.Uzytkownik, baza.Haslo, string.Empty, this.portTB.Value);
         }
 
         private void exportDB_TSB_Click(object sender, EventArgs e)
@@ -1416,8 +1416,8 @@ namespace AKT3.Tool.Views
                 return;
             }
 
-            // The export also uses port 3307 and the account that succeeded in the fallback chain.
-            Lib.Baza.ExportToFile(this.bazaDanychTextBox.Text, this.ipTextBox.Text, baza.Uzytkownik, baza.Haslo, string.Empty, 3307);
+            // The export also uses the typed port and the account that succeeded in the fallback chain.
+            Lib.Baza.ExportToFile(this.bazaDanychTextBox.Text, this.ipTextBox.Text, baza.Uzytkownik, baza.Haslo, string.Empty, this.portTB.Value);
         }
 
         private void exportOldDB_TSB_Click(object sender, EventArgs e)
@@ -1493,8 +1493,7 @@ namespace AKT3.Tool.Views
                         // Leading and trailing line breaks are trimmed, so the text does not end
                         // with an empty line.
                         opis = opis.Trim(new char[2] { '\r', '\n' });
-                        if(i > 0)
-                            tempDB.ExNonQuery("UPDATE czynnosc set strony = '" + SqlText(opis) + "' WHERE id_czynnosci = " + id.ToString() + ";", 15);
+                        tempDB.ExNonQuery("UPDATE czynnosc set strony = '" + SqlText(opis) + "' WHERE id_czynnosci = " + id.ToString() + ";", 15);
                     }
                 }
             }
@@ -1693,13 +1692,11 @@ namespace AKT3.Tool.Views
 
             if(id.Length > 0)
             {
-                baza.ExNonQuery("UPDATE Klient SET nazwa='" + SqlText(n) + "' WHERE id_klienta=" + id + ";", 15);
-                res = 1;
+                res = baza.ExNonQuery("UPDATE Klient SET nazwa='" + SqlText(n) + "' WHERE id_klienta=" + id + ";", 15) < 0 ? 0 : 1;
             }
             else
             {
-                baza.ExNonQuery("INSERT INTO Klient(id_klienta, nazwa, rodzaj) VALUES('" + t + "','" + SqlText(n) + "','5');",15);
-                res = 2;
+                res = baza.ExNonQuery("INSERT INTO Klient(id_klienta, nazwa, rodzaj) VALUES('" + t + "','" + SqlText(n) + "','5');",15) < 0 ? 0 : 2;
                 // ostatnie_id is moved one past the inserted id, so later id allocation from that
                 // table does not reuse it.
                 baza.ExNonQuery("UPDATE ostatnie_id SET id_klienta=" + (Convert.ToInt64(t) + 1).ToString() + ";", 15);
@@ -1804,6 +1801,7 @@ namespace AKT3.Tool.Views
 
                 this.logs.Text += "Znaki poprawione.\r\n";
             }
+            b.Rozlacz();
             this.Cursor = Cursors.Default;
         }
 
@@ -2000,11 +1998,12 @@ namespace AKT3.Tool.Views
                 DB.BD.SBD = new DB.BD(DB.DBSysUsers.SysUser, this.ipTextBox.Text, this.bazaDanychTextBox.Text, this.portTB.Value);
                 if (!DB.BD.SBD.Connected)
                     DB.BD.SBD = new DB.BD(DB.DBSysUsers.NotSet, this.ipTextBox.Text, this.bazaDanychTextBox.Text, this.portTB.Value);
-                // On a failed connection this returns before NotarisXDB is replaced, and the
-                // cursor stays as it was set above.
+                // On a failed connection this returns before NotarisXDB is replaced, with the
+                // cursor reset.
                 if (!DB.BD.SBD.Connected)
                 {
                     Classes.SimpleLogger.Logger.Log(Classes.SimpleLogger.Logger.Level.REPORT, "Błąd: Brak połączenia z bazą.");
+                    this.Cursor = Cursors.Default;
                     return;
                 }
                 XPO.XPDB.NotarisXDB = new Classes.XPO.XPODBo(DB.BD.SBD.Serwer, DB.BD.SBD.BazaDanych, DB.BD.SBD.Port, DB.BD.SBD.Uzytkownik, DB.BD.SBD.Haslo);

@@ -70,7 +70,9 @@ namespace AKT3.Tool.Views
 			// An unknown number stops here, before any row has been shifted.
 			if( sIdCzynnoscdoWstawienia.Length > 0 )
 			{
-				idCzynnosci = Convert.ToInt64( sIdCzynnoscdoWstawienia );
+				// The chosen entry moves up with the ones after it, so the new entries take its
+				// id and land between it and the previous entry, in the date range shown.
+				idCzynnosci = Convert.ToInt64( sIdCzynnoscdoWstawienia ) - 1;
 			}
 			else
 			{

@@ -56,9 +56,9 @@ namespace AKT3.Tool.Views
                     newStatCB.Items.Add(rr);
                 }
             }
-            // Setting index 54 throws if fewer than 54 statistics categories are loaded.
+            // With fewer than 54 statistics categories loaded, the last one is selected.
             oldStatCB.SelectedIndex = 1;
-            newStatCB.SelectedIndex = 54;
+            newStatCB.SelectedIndex = Math.Min(54, newStatCB.Items.Count - 1);
         }
 
         /// <summary>
