@@ -1,7 +1,8 @@
 // Stand-in for the cloud AI document service that AKT3's CC2Api calls (api.notarycloud.example:7020,
-// test-api.notarycloud.example:7020), which can't be had here. An HttpListener on port 7020 (HTTPS, with the
-// certificate run.sh makes and puts where Mono's HttpListener reads it) with the endpoints CC2Api uses; activities kept in memory; sign-in checks the one account given on the
-// command line:  mono CloudService.exe --user demo@kancelaria.example --password demo
+// test-api.notarycloud.example:7020), which can't be had here. An HttpListener on port 7020 (HTTPS, with
+// the certificate run.sh makes and puts where Mono's HttpListener reads it) with the endpoints CC2Api
+// uses; activities kept in memory; sign-in checks the one account given on the command line:
+//   mono CloudService.exe --user demo@kancelaria.example --password demo
 // Its licence endpoint never answers with a licence.
 using System;
 using System.Collections.Generic;
