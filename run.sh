@@ -94,7 +94,7 @@ case "${1:-}" in
     start_postgres
     build
     start_cloud
-    gui mono 003_AKT3ToolViews/bin/Debug/net48/AKT3.Tool.exe
+    gui mono AKT3.Tool/bin/Debug/net48/AKT3.Tool.exe
     ;;
   example)
     start_mariadb
