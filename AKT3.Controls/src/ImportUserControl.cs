@@ -72,7 +72,7 @@ namespace AKT3.Controls
 
 		private void UpdateListView()
 		{
-		// zaaktualizuj operations_ListView na obiektach WaitingForImportOperation (jeli istnieje)
+		// zaaktualizuj operations_ListView na obiektach WaitingForImportOperation (jeśli istnieje)
 			importyListView.Items.Clear();
 			if(operations != null)
 			{
@@ -86,7 +86,7 @@ namespace AKT3.Controls
 
 		private void UpdateAiListView()
 		{
-			// zaaktualizuj operations_ListView na obiektach WaitingForImportOperation (jeli istnieje)
+			// zaaktualizuj operations_ListView na obiektach WaitingForImportOperation (jeśli istnieje)
 			importyAiListView.Items.Clear();
 			if (operationsAi != null)
 			{
@@ -526,7 +526,7 @@ namespace AKT3.Controls
 									if(op.Wartosc.Count > MaxOplat)
 										MaxOplat = op.Wartosc.Count;
 								}
-								// jeœli w ramach tej czynnoœci w ogóle nie ma ¿adnych op³at to nie ma sensu odczytywaæ reszty danych i wstawiaæ ich do bazy!!
+								// jeśli w ramach tej czynności w ogóle nie ma żadnych opłat to nie ma sensu odczytywać reszty danych i wstawiać ich do bazy!!
 								if(MaxOplat == 0)
 									iccz.Oplaty.Add(new AKT3.Classes.DataBase.Oplata());
 								else
@@ -715,7 +715,7 @@ namespace AKT3.Controls
 																					AKT3.Classes.XPO.Database.TypGiifRyzykoEnum.BrakRyzyka, "", "", 0));
 									}
 						
-									// tutaj dodajemy jeszcze jedn¹ op³atê - pust¹ i zaznaczon¹ jako LP
+									// tutaj dodajemy jeszcze jedną opłatę - pustą i zaznaczoną jako LP
 									iccz.Oplaty.AddLP();
 								}
 							}

@@ -16,9 +16,9 @@ namespace AKT3.Tool.Views
     #region Windows Form Designer generated code
 
     /// <summary>
-    /// Czyszczenie wszystkich u¿ywanych zasobów.
+    /// Czyszczenie wszystkich używanych zasobów.
     /// </summary>
-    /// <param name="disposing">prawda, je¿eli zarz¹dzane zasoby powinny zostaæ zlikwidowane; fa³sz, je¿eli nie.</param>
+    /// <param name="disposing">prawda, jeżeli zarządzane zasoby powinny zostać zlikwidowane; fałsz, jeżeli nie.</param>
     protected override void Dispose(bool disposing)
     {
       if (disposing)
@@ -32,8 +32,8 @@ namespace AKT3.Tool.Views
     }
 
     /// <summary>
-    /// Wymagana metoda obs³ugi projektanta - nie nale¿y modyfikowaæ
-    /// zawartoœci tej metody z edytorem kodu.
+    /// Wymagana metoda obsługi projektanta - nie należy modyfikować
+    /// zawartości tej metody z edytorem kodu.
     /// </summary>
     private void InitializeComponent()
     {

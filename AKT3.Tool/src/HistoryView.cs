@@ -17,14 +17,14 @@ namespace AKT3.Tool.Views
     ListaInformacji informacje;
 
     /// <summary>
-    /// Konstruktor, inicjalizuje interfejs u¿ytkownika U¿yj: InitializeComponent() || UpdateHistoryList()
+    /// Konstruktor, inicjalizuje interfejs użytkownika Użyj: InitializeComponent() || UpdateHistoryList()
     /// </summary>
     public HistoryView()
     {
-      //inicjalizuje interfejs u¿ytkownika
+      //inicjalizuje interfejs użytkownika
       InitializeComponent();
 
-      //Wype³nienie pola informacji
+      //Wypełnienie pola informacji
       UpdateHistoryList();
 
       //Ustala kolory formy

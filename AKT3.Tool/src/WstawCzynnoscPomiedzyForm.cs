@@ -81,7 +81,7 @@ namespace AKT3.Tool.Views
 				return;
 			}
 
-			// Przesunicie wszystkich czynnosci na ile bedziemy wstawiali
+			// Przesunięcie wszystkich czynnosci na ile bedziemy wstawiali
 			#region Duza ilosc push
 			this.akt3.ExNonQuery( "UPDATE czynnosc " +
 				"SET id_czynnosci = id_czynnosci + " + iloscCzynnosci.ToString() + "  " +
