@@ -49,7 +49,7 @@ namespace AKT3.Controls
 				// The selected row maps to operations by position, which holds because
 				// UpdateListView adds one row per entry in the same order.
 				if(this.importyListView.SelectedIndices.Count > 0)
-				return (RepertoriumOperationData) this.operations[this.importyListView.SelectedIndices[0]];
+				return this.operations[this.importyListView.SelectedIndices[0]];
 				return null;
 			}
 		}
@@ -59,7 +59,7 @@ namespace AKT3.Controls
 			get
 			{
 				if(this.importyAiListView.SelectedIndices.Count > 0)
-					return (RepertoriumOperationData) this.operationsAi[this.importyAiListView.SelectedIndices[0]];
+					return this.operationsAi[this.importyAiListView.SelectedIndices[0]];
 				return null;
 			}
 		}
@@ -531,17 +531,17 @@ namespace AKT3.Controls
 									iccz.Oplaty.Add(new AKT3.Classes.DataBase.Oplata());
 								else
 								{
-									ArrayList zaplacono = null;
-									ArrayList naleznosc = null;
-									ArrayList DataZaplaty = null;
-									ArrayList rodzajUslugi = null;
-									ArrayList skladkiStawka = null;
-									ArrayList inne = null;
-									ArrayList inneStawka = null;
-									ArrayList op4 = null;
-									ArrayList op4Stawka = null;
-									ArrayList op5 = null;
-									ArrayList op5Stawka = null;
+									ArrayList vatWartosci = null;
+									ArrayList taksaWartosci = null;
+									ArrayList sadowaWartosci = null;
+									ArrayList skarbowaWartosci = null;
+									ArrayList vatStawki = null;
+									ArrayList ksiegiWartosci = null;
+									ArrayList wartoscWartosci = null;
+									ArrayList cywilnyWartosci = null;
+									ArrayList cywilnyStawki = null;
+									ArrayList darowiznaWartosci = null;
+									ArrayList darowiznaStawki = null;
 								
 									// Fee lists are picked by their name in the file. Names not
 									// listed here are ignored, and a later list with the same name
@@ -550,72 +550,70 @@ namespace AKT3.Controls
 									{
 										Oplata op = (Oplata) data.Oplaty[i];
 										if(op.Nazwa.CompareTo("taksa") == 0)
-											naleznosc = op.Wartosc;
+											taksaWartosci = op.Wartosc;
 										else if(op.Nazwa.CompareTo("skarbowa") == 0)
-											rodzajUslugi = op.Wartosc;
+											skarbowaWartosci = op.Wartosc;
 										else if(op.Nazwa.CompareTo("sadowa") == 0)
-											DataZaplaty = op.Wartosc;
+											sadowaWartosci = op.Wartosc;
 										else if(op.Nazwa.CompareTo("vat") == 0)
 										{
-											zaplacono = op.Wartosc;
-											skladkiStawka = op.Vat;
+											vatWartosci = op.Wartosc;
+											vatStawki = op.Vat;
 										}
 										else if(op.Nazwa.CompareTo("cywilny") == 0)
 										{
-											op4 = op.Wartosc;
-											op4Stawka = op.Vat;
+											cywilnyWartosci = op.Wartosc;
+											cywilnyStawki = op.Vat;
 										}
 										else if(op.Nazwa.CompareTo("darowizna") == 0)
 										{
-											op5 = op.Wartosc;
-											op5Stawka = op.Vat;
+											darowiznaWartosci = op.Wartosc;
+											darowiznaStawki = op.Vat;
 										}
 										else if(op.Nazwa.CompareTo("ksiegi") == 0)
-											inne = op.Wartosc;
+											ksiegiWartosci = op.Wartosc;
 										else if(op.Nazwa.CompareTo("wartosc") == 0)
-											inneStawka = op.Wartosc;
+											wartoscWartosci = op.Wartosc;
 									}
 									for(int i=0;i<MaxOplat;++i)
 									{
-										double DZaplaty = 0;
-										double Op5 = 0;
-										double Op4 = 0;
-										double Naleznosc = 0;
-										double Zaplacono = 0;
-										double Skladki = 0;
-										double DlaKazdegoPonownie = 0;
-										double Inne = 0;
-										double InneStawka =0;
-										double Rabat = 0;
+										double sadowa = 0;
+										double darowizna = 0;
+										double cywilny = 0;
+										double taksa = 0;
+										double vat = 0;
+										double skarbowa = 0;
+										double cywilnyStawka = 0;
+										double ksiegi = 0;
+										double wartosc = 0;
+										double darowiznaStawka = 0;
 										int Rate = 22;
-										int skladkiStawkaCode;
-										skladkiStawkaCode = 6;
-										if(DataZaplaty != null)
-											if(i<DataZaplaty.Count)
-												DZaplaty = Convert.ToDouble(DataZaplaty[i]);
-										if(op5 != null)
-											if(i<op5.Count)
-												Op5 = Convert.ToDouble(op5[i]);
-										if(naleznosc != null)
-											if(i<naleznosc.Count)
-												Naleznosc = Convert.ToDouble(naleznosc[i]);
-										if(op4 != null)
-											if(i<op4.Count)
-												Op4 = Convert.ToDouble(op4[i]);
-										if(zaplacono != null)
-											if(i<zaplacono.Count)
-												Zaplacono = Convert.ToDouble(zaplacono[i]);
-										if(skladkiStawka != null)
-											if(skladkiStawka.Count > i)
+										int skladkiStawkaCode = 6;
+										if(sadowaWartosci != null)
+											if(i<sadowaWartosci.Count)
+												sadowa = Convert.ToDouble(sadowaWartosci[i]);
+										if(darowiznaWartosci != null)
+											if(i<darowiznaWartosci.Count)
+												darowizna = Convert.ToDouble(darowiznaWartosci[i]);
+										if(taksaWartosci != null)
+											if(i<taksaWartosci.Count)
+												taksa = Convert.ToDouble(taksaWartosci[i]);
+										if(cywilnyWartosci != null)
+											if(i<cywilnyWartosci.Count)
+												cywilny = Convert.ToDouble(cywilnyWartosci[i]);
+										if(vatWartosci != null)
+											if(i<vatWartosci.Count)
+												vat = Convert.ToDouble(vatWartosci[i]);
+										if(vatStawki != null)
+											if(vatStawki.Count > i)
 											{
-											int skladStawkaZero;
-											skladStawkaZero = Convert.ToInt32(skladkiStawka[i]);
+											int kodStawkiVat = Convert.ToInt32(vatStawki[i]);
 												// Maps the VAT code from the file to a percentage
 												// and an internal rate code. 0 gives 0%/3, 1 gives
 												// 0%/4, 2 gives 7%/5, 3 gives 22%/6, 4 gives 23%/7.
 												// Any other value keeps the defaults, 22% and code
 												// 6.
-												switch (skladStawkaZero)
+												switch (kodStawkiVat)
 												{
 													case 0:
 														Rate            = 0;
@@ -643,34 +641,26 @@ namespace AKT3.Controls
 												}
 											}
 
-										if(inne != null)
-											if(i<inne.Count)
-												Inne = Convert.ToDouble(inne[i]);
-										if(inneStawka != null)
-											if(i<inneStawka.Count)
-												InneStawka = Convert.ToDouble(inneStawka[i]);
-										if(rodzajUslugi != null)
-											if(i < rodzajUslugi.Count)
-												Skladki = Convert.ToDouble(rodzajUslugi[i]);
-										if(op4Stawka != null)
-											if(i < op4Stawka.Count)
-												DlaKazdegoPonownie = Convert.ToDouble(op4Stawka[i]);
-										if(op5Stawka != null)
-											if(i < op5Stawka.Count)
-												Rabat = Convert.ToDouble(op5Stawka[i]);
+										if(ksiegiWartosci != null)
+											if(i<ksiegiWartosci.Count)
+												ksiegi = Convert.ToDouble(ksiegiWartosci[i]);
+										if(wartoscWartosci != null)
+											if(i<wartoscWartosci.Count)
+												wartosc = Convert.ToDouble(wartoscWartosci[i]);
+										if(skarbowaWartosci != null)
+											if(i < skarbowaWartosci.Count)
+												skarbowa = Convert.ToDouble(skarbowaWartosci[i]);
+										if(cywilnyStawki != null)
+											if(i < cywilnyStawki.Count)
+												cywilnyStawka = Convert.ToDouble(cywilnyStawki[i]);
+										if(darowiznaStawki != null)
+											if(i < darowiznaStawki.Count)
+												darowiznaStawka = Convert.ToDouble(darowiznaStawki[i]);
 
-										double wartoscPlyt = InneStawka;
-										int vatStawkaProcent = (int) Rabat;
+										int vatStawkaProcent = (int) darowiznaStawka;
 										// The stored value is the file value divided by 100, so
 										// 250 becomes 2.5.
-										double cywilna = DlaKazdegoPonownie / 100;
-										double lawFirmCostEndorse = Op4;
-										double rozliczenieIOdpsowiedzialnosc = Skladki;
-										double skarbowa = Op5;
-										double open = DZaplaty;
-										double koszt = Inne;
-										double zaplaconaKwota = Naleznosc;
-										double doRozliczenia = Zaplacono;
+										double cywilna = cywilnyStawka / 100;
 										double dodatkoweSciezki = 0;	
 	
 										string czyPodkomorzy = "N";
@@ -680,34 +670,34 @@ namespace AKT3.Controls
 									
 										// Each Y/N flag only marks whether the matching amount is
 										// non-zero.
-										if(skarbowa != 0)
+										if(darowizna != 0)
 											czySkarbowa = "Y";
 										else
 											czySkarbowa = "N";
 									
-										if(lawFirmCostEndorse != 0)
+										if(cywilny != 0)
 											czyCywilna = "Y";
 										else
 											czyCywilna = "N";
 									
-										if(rozliczenieIOdpsowiedzialnosc != 0)
+										if(skarbowa != 0)
 											czyRozliczenie = "Y";
 										else
 											czyRozliczenie = "N";
 
-										if(open != 0)
+										if(sadowa != 0)
 											czyOpen = "Y";
 										else
 											czyOpen = "N";
 
-										if(koszt != 0)
+										if(ksiegi != 0)
 											czyKoszt = "Y";
 										else
 											czyKoszt = "N";
 									
-										iccz.Oplaty.Add(new AKT3.Classes.DataBase.Oplata(0, wartoscPlyt, vatStawkaProcent, skarbowa,
-																					cywilna, lawFirmCostEndorse,  rozliczenieIOdpsowiedzialnosc, open,  koszt,  0, 0, 
-																					 zaplaconaKwota, skladkiStawkaCode, Rate, doRozliczenia, dodatkoweSciezki,
+										iccz.Oplaty.Add(new AKT3.Classes.DataBase.Oplata(0, wartosc, vatStawkaProcent, darowizna,
+																					cywilna, cywilny,  skarbowa, sadowa,  ksiegi,  0, 0, 
+																					 taksa, skladkiStawkaCode, Rate, vat, dodatkoweSciezki,
 																					czySkarbowa, czyCywilna, czyPodkomorzy, czyRozliczenie, czyOpen, czyKoszt,
 																					pole26, pole27, pole28, pole29, pole34, pole35,
 																					PolaPusteDoWykorzystania1, PolaPusteDoWykorzystania2,
@@ -726,15 +716,13 @@ namespace AKT3.Controls
 							iccz.Dane.NumerAktu = -5;
 
 
-						string s2 = "";
-						string s3 = nrcz.IdCzynnosci.ToString();
-						int dl;
+						string idCzynnosci = nrcz.IdCzynnosci.ToString();
 						// Keeps path, "_" and the activity id within 255 characters. With id 12345
 						// the path is cut to 255 - 5 - 1 = 249 characters.
-						dl = 255 - s3.Length - 1;
+						int dl = 255 - idCzynnosci.Length - 1;
 						if(path_part.Length > dl)						
 							path_part = path_part.Substring(0, dl);
-						s2 = path_part + "_" + s3;
+						string numerRepertorium = path_part + "_" + idCzynnosci;
 
 						AKT3.DataBase.Queries queries = new AKT3.DataBase.Queries();
 						// @a starts at 0, so when no earlier import of this file matches, the
@@ -752,7 +740,7 @@ namespace AKT3.Controls
 						queries.Add("DELETE FROM Powiazanie_czynnosc_klient WHERE id_czynnosci=@a");
 						// The deletes and the save of the new activity go out as one batch of
 						// queries.
-						queries.AddRange(iccz.Save(nrcz, s2));
+						queries.AddRange(iccz.Save(nrcz, numerRepertorium));
 						DB.BD.SExNonQuery(queries, 15);
 
 						// The new id is committed only after the batch succeeded. On any failure
