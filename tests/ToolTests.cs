@@ -231,7 +231,7 @@ namespace AKT3.Tests
                      "UPDATE kodus SET nazwa = 'stara' WHERE kod = '0202'");
             using (var w = new Widok(u.Db.Name))
             {
-                Assert.Contains("Dane zaktualizowane.", w.Klik("zaktualizojOpisOsoby", "OK").Teksty.Single());
+                Assert.Contains("Dane zaktualizowane.", w.Klik("zaktualizujOpisOsoby", "OK").Teksty.Single());
                 w.Klik("poprawZnakiTSB");
                 u.Db.Run("DROP USER 'akt3'@'%'");
                 w.Klik("naprawUprawnieniaTSB");

@@ -55,8 +55,8 @@ namespace AKT3.Tool.Views
         private ToolStripButton importDB_TSB;
         private ToolStripButton exportDB_TSB;
         private ToolStripButton exportOldDB_TSB;
-        private ToolStripButton zaktualizojOpisOsoby;
-        private ToolStripButton zaktoalizujKodyTerytGmin;
+        private ToolStripButton zaktualizujOpisOsoby;
+        private ToolStripButton zaktualizujKodyTerytGmin;
         private ToolStripButton poprawZnakiTSB;
         private ToolStripButton usunOstatniaWersjeTSB;
         private System.Windows.Forms.Label label1;
@@ -190,7 +190,7 @@ namespace AKT3.Tool.Views
                             // opis2 collects repertory numbers separated by ", ". The trailing
                             // separator and dots are trimmed before the entry is stored in the
                             // informacja table.
-                            DB.BD.SExNonQuery(new Classes.DataBase.Informacja(DateTime.Now, AKTVersion.ActualVersion, "Naprawa braku opłat w " + tmp.ToString() + " czynnoścach: " + opis2.TrimEnd(" ,.".ToCharArray()), osoba.Text, opis.Text).Save(), 15);
+                            DB.BD.SExNonQuery(new Classes.DataBase.Informacja(DateTime.Now, AKTVersion.ActualVersion, "Naprawa braku opłat w " + tmp + " czynnoścach: " + opis2.TrimEnd(" ,.".ToCharArray()), osoba.Text, opis.Text).Save(), 15);
                         }
                         logs.Text += "\r\nZakończono naprawę opłat";
                     }
@@ -712,7 +712,7 @@ namespace AKT3.Tool.Views
         /// Each query runs on its own, so one failing statement is logged and does not stop the
         /// rest. The connection is disposed afterwards.
         /// </summary>
-        private void WykonajZapytania1(DataBase.Queries zapytania)
+        private void WykonajZapytania(DataBase.Queries zapytania)
         {
             DB.BD baza = new DB.BD(this.ipTextBox.Text, this.bazaDanychTextBox.Text, this.rootTextBox.Text, this.hasloTextBox.Text, this.portTB.Value);
 
@@ -788,7 +788,7 @@ namespace AKT3.Tool.Views
             this.hasloTextBox = new System.Windows.Forms.TextBox();
             this.toolStrip = new System.Windows.Forms.ToolStrip();
             this.toolStripButton3 = new System.Windows.Forms.ToolStripButton();
-            this.zaktoalizujKodyTerytGmin = new System.Windows.Forms.ToolStripButton();
+            this.zaktualizujKodyTerytGmin = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton1 = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton4 = new System.Windows.Forms.ToolStripButton();
@@ -802,7 +802,7 @@ namespace AKT3.Tool.Views
             this.importDB_TSB = new System.Windows.Forms.ToolStripButton();
             this.exportDB_TSB = new System.Windows.Forms.ToolStripButton();
             this.exportOldDB_TSB = new System.Windows.Forms.ToolStripButton();
-            this.zaktualizojOpisOsoby = new System.Windows.Forms.ToolStripButton();
+            this.zaktualizujOpisOsoby = new System.Windows.Forms.ToolStripButton();
             this.usunOstatniaWersjeTSB = new System.Windows.Forms.ToolStripButton();
             this.poprawZnakiTSB = new System.Windows.Forms.ToolStripButton();
             this.naprawUprawnieniaTSB = new System.Windows.Forms.ToolStripButton();
@@ -983,7 +983,7 @@ namespace AKT3.Tool.Views
             this.toolStrip.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(242)))), ((int)(((byte)(203)))));
             this.toolStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripButton3,
-            this.zaktoalizujKodyTerytGmin,
+            this.zaktualizujKodyTerytGmin,
             this.toolStripButton1,
             this.toolStripButton2,
             this.toolStripButton4,
@@ -997,7 +997,7 @@ namespace AKT3.Tool.Views
             this.importDB_TSB,
             this.exportDB_TSB,
             this.exportOldDB_TSB,
-            this.zaktualizojOpisOsoby,
+            this.zaktualizujOpisOsoby,
             this.usunOstatniaWersjeTSB,
             this.poprawZnakiTSB,
             this.naprawUprawnieniaTSB,
@@ -1019,17 +1019,17 @@ namespace AKT3.Tool.Views
             this.toolStripButton3.Text = "Utwórz";
             this.toolStripButton3.Click += new System.EventHandler(this.CreationButton_Click);
             // 
-            // zaktoalizujKodyTerytGmin
+            // zaktualizujKodyTerytGmin
             // 
-            this.zaktoalizujKodyTerytGmin.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.zaktoalizujKodyTerytGmin.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Bold);
-            this.zaktoalizujKodyTerytGmin.Image = ((System.Drawing.Image)(resources.GetObject("zaktoalizujKodyTerytGmin.Image")));
-            this.zaktoalizujKodyTerytGmin.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.zaktoalizujKodyTerytGmin.Name = "zaktoalizujKodyTerytGmin";
-            this.zaktoalizujKodyTerytGmin.Size = new System.Drawing.Size(203, 22);
-            this.zaktoalizujKodyTerytGmin.Text = "Aktualizuj kody TERYT 2016-01-22";
-            this.zaktoalizujKodyTerytGmin.Visible = false;
-            this.zaktoalizujKodyTerytGmin.Click += new System.EventHandler(this.zaktoalizojKodyTerytGmin_Click);
+            this.zaktualizujKodyTerytGmin.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.zaktualizujKodyTerytGmin.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Bold);
+            this.zaktualizujKodyTerytGmin.Image = ((System.Drawing.Image)(resources.GetObject("zaktualizujKodyTerytGmin.Image")));
+            this.zaktualizujKodyTerytGmin.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.zaktualizujKodyTerytGmin.Name = "zaktualizujKodyTerytGmin";
+            this.zaktualizujKodyTerytGmin.Size = new System.Drawing.Size(203, 22);
+            this.zaktualizujKodyTerytGmin.Text = "Aktualizuj kody TERYT 2016-01-22";
+            this.zaktualizujKodyTerytGmin.Visible = false;
+            this.zaktualizujKodyTerytGmin.Click += new System.EventHandler(this.zaktualizujKodyTerytGmin_Click);
             // 
             // toolStripButton1
             // 
@@ -1162,15 +1162,15 @@ namespace AKT3.Tool.Views
             this.exportOldDB_TSB.Visible = false;
             this.exportOldDB_TSB.Click += new System.EventHandler(this.exportOldDB_TSB_Click);
             // 
-            // zaktualizojOpisOsoby
+            // zaktualizujOpisOsoby
             // 
-            this.zaktualizojOpisOsoby.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
-            this.zaktualizojOpisOsoby.Image = ((System.Drawing.Image)(resources.GetObject("zaktualizojOpisOsoby.Image")));
-            this.zaktualizojOpisOsoby.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.zaktualizojOpisOsoby.Name = "zaktualizojOpisOsoby";
-            this.zaktualizojOpisOsoby.Size = new System.Drawing.Size(214, 19);
-            this.zaktualizojOpisOsoby.Text = "Zaktualizuj opis osoby w czynnościach";
-            this.zaktualizojOpisOsoby.Click += new System.EventHandler(this.zaktualizojOpisOsoby_Click);
+            this.zaktualizujOpisOsoby.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.zaktualizujOpisOsoby.Image = ((System.Drawing.Image)(resources.GetObject("zaktualizujOpisOsoby.Image")));
+            this.zaktualizujOpisOsoby.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.zaktualizujOpisOsoby.Name = "zaktualizujOpisOsoby";
+            this.zaktualizujOpisOsoby.Size = new System.Drawing.Size(214, 19);
+            this.zaktualizujOpisOsoby.Text = "Zaktualizuj opis osoby w czynnościach";
+            this.zaktualizujOpisOsoby.Click += new System.EventHandler(this.zaktualizujOpisOsoby_Click);
             // 
             // usunOstatniaWersjeTSB
             // 
@@ -1425,7 +1425,7 @@ namespace AKT3.Tool.Views
             Lib.Baza.ExportOldToFile(this.bazaDanychTextBox.Text, this.ipTextBox.Text, this.rootTextBox.Text, this.hasloTextBox.Text, "", false, false);
         }
 
-        private void zaktualizojOpisOsoby_Click(object sender, EventArgs e)
+        private void zaktualizujOpisOsoby_Click(object sender, EventArgs e)
         {
 
             DB.BD tempDB = new DB.BD(DB.DBType.NotSet, this.ipTextBox.Text, this.bazaDanychTextBox.Text, "akt3", "akt3", this.portTB.Value);
@@ -1501,7 +1501,7 @@ namespace AKT3.Tool.Views
             MessageBox.Show("Dane zaktualizowane.");
         }
 
-        private void zaktoalizojKodyTerytGmin_Click(object sender, EventArgs e)
+        private void zaktualizujKodyTerytGmin_Click(object sender, EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
             logs.Text += "Aktualizacja gmin i kodów TERYT.\r\nProszę czekać. Aktualizacja może potrwać parę minut.\r\n";
@@ -1620,7 +1620,6 @@ namespace AKT3.Tool.Views
                                 break;
                             case XmlNodeType.ProcessingInstruction:
                             case XmlNodeType.XmlDeclaration:
-                                t = reader.Name;
                                 t = reader.Value;
                                 break;
                             case XmlNodeType.Comment:
