@@ -443,8 +443,6 @@ namespace AKT3.Controls
 			{
 				try
 				{
-					ArrayList filestoprocess = new ArrayList();
-					filestoprocess.Add(this.openFileDialog.FileName);
 					OldRepData data = null;
 					try
 					{

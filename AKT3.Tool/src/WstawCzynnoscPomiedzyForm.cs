@@ -306,11 +306,11 @@ namespace AKT3.Tool.Views
 						{
 							if( ( liczbaKlientow * 2 ).ToString().Length > liczbaKlientow.ToString().Length )
 							{
-								numerKolejnaPozycjaRepertorium = (long)( numerKolejnaPozycjaRepertorium + Math.Pow( 10, (double)( liczbaKlientow.ToString().Length + 1 ) ) );
+								numerKolejnaPozycjaRepertorium = (long)( numerKolejnaPozycjaRepertorium + Math.Pow( 10, liczbaKlientow.ToString().Length + 1 ) );
 							}
 							else
 							{
-								numerKolejnaPozycjaRepertorium = (long)( numerKolejnaPozycjaRepertorium + Math.Pow( 10, (double)( liczbaKlientow.ToString().Length ) ) );
+								numerKolejnaPozycjaRepertorium = (long)( numerKolejnaPozycjaRepertorium + Math.Pow( 10, liczbaKlientow.ToString().Length ) );
 							}
 						}
 

@@ -12,7 +12,7 @@ namespace AKT3.Tool.Views
 {
     public partial class ZmienStatystykeForm : Form
     {
-        public ZmienStatystykeForm() : base()
+        public ZmienStatystykeForm()
         {
             InitializeComponent();
         }
@@ -30,12 +30,10 @@ namespace AKT3.Tool.Views
             string na = "";
             string inst = "";
             string id = "";
-            int i;
             if (ds != null && ds.Tables.Count > 0)
                 foreach (DataRow r in ds.Tables[0].Rows)
                 {
                     id = r["id_uslugodawcy"].ToString();
-                    i = Convert.ToInt32(id);
                     im = r["imie"].ToString();
                     na = r["nazwisko"].ToString();
                     inst = r["nazwa"].ToString();

@@ -46,18 +46,18 @@ namespace AKT3.Classes.CC2
             czynnoscRepertoriumZWypisami.Dane.Tytul = rodzajUmowy?.value?.value ?? "";
             czynnoscRepertoriumZWypisami.Dane.Tresc = opis?.value?.value ?? "";
 
-            var usDostavcy = new XPCollection<XPO.Database.XPUslugodawca>(XPO.XPDB.NotarisXDB.Session).ToList();
-            var usDostawca = (XPO.Database.XPUslugodawca)null;
+            var usDostawcy = new XPCollection<XPO.Database.XPUslugodawca>(XPO.XPDB.NotarisXDB.Session).ToList();
+            XPO.Database.XPUslugodawca usDostawca = null;
 
             if (notariuszModel?.nazwisko?.value?.value.Length > 0 && notariuszModel?.imiePierwsze?.value?.value.Length > 0)
-                usDostawca = usDostavcy.Find(x => x.Imie.ToUpper().Trim(" ,. ".ToCharArray()) == notariuszModel.imiePierwsze.value.value.ToUpper().Trim(" ,. ".ToCharArray())
+                usDostawca = usDostawcy.Find(x => x.Imie.ToUpper().Trim(" ,. ".ToCharArray()) == notariuszModel.imiePierwsze.value.value.ToUpper().Trim(" ,. ".ToCharArray())
                                                 && x.Nazwisko.ToUpper().Trim(" ,. ".ToCharArray()) == notariuszModel.nazwisko.value.value.ToUpper().Trim(" ,. ".ToCharArray()));
 
             if (usDostawca == null && RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy > 0)
-                usDostawca = usDostavcy.Find(x => x.Id_uslugodawcy == RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy);
+                usDostawca = usDostawcy.Find(x => x.Id_uslugodawcy == RepertoriumConfiguration2.Repertorium.IdDomyslnegoUslugodawcy);
 
             if (usDostawca == null)
-                usDostawca = usDostavcy.FirstOrDefault();
+                usDostawca = usDostawcy.FirstOrDefault();
 
             czynnoscRepertoriumZWypisami.Dane.IdUslugodawcy = usDostawca?.Id_uslugodawcy ?? 0;
 

@@ -64,7 +64,7 @@ namespace AKT3.Classes.CCApi
 
         public RestResponse<AuthenticateUserData> Authenticate2(string email, string pass)
         {
-            System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
+            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
             AuthenticateUserPar authenticateUserPar = new AuthenticateUserPar();
             authenticateUserPar.eMail = email;
             authenticateUserPar.password = pass;
@@ -73,9 +73,7 @@ namespace AKT3.Classes.CCApi
 
             var restResponse = new RestResponse<AuthenticateUserData>();
 
-            WebRequest request = null;
-            HttpWebResponse response = null;
-            request = WebRequest.Create(BaseUrl + method);
+            WebRequest request = WebRequest.Create(BaseUrl + method);
             request.Method = "POST";
             request.ContentType = "application/json; charset=utf-8";
 
@@ -88,8 +86,8 @@ namespace AKT3.Classes.CCApi
 
             try
             {
-                using (response = (HttpWebResponse)request.GetResponse())
-                    if (response.StatusCode == System.Net.HttpStatusCode.OK)
+                using (var response = (HttpWebResponse)request.GetResponse())
+                    if (response.StatusCode == HttpStatusCode.OK)
                     {
                         StreamReader sr = new StreamReader(response.GetResponseStream());
                         string responseString = sr.ReadToEnd();

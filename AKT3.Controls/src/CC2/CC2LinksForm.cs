@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using AKT3.Classes.CCApi;
 using AKT3.Classes.Internet;
-using AKT3.Controls.CC2;
 using AKT3.Controls.Middleware.Http;
 using DevExpress.XtraEditors;
 
